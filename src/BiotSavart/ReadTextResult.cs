@@ -1,0 +1,8 @@
+namespace BiotSavart
+{
+    public enum ReadTextResult
+    {
+        Success = 0,
+        Fail = 1,
+    }
+}

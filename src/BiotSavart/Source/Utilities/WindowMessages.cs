@@ -1,0 +1,7 @@
+namespace BiotSavart.Source.Utilities
+{
+    public enum WindowMessages
+    {
+        wmSysCommand = 274,
+    }
+}

@@ -1,0 +1,455 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Collections;
+using System.Windows.Forms;
+
+public delegate System.Collections.Hashtable PlotDictionaryDelegate();
+public delegate void PlotDoneDelegate();
+
+public class ZoomPlotView : ZoomView
+{
+    protected bool _useShadedZoomRect;
+
+    protected G2 _g2;
+    protected PRILEZA _prileza;
+
+    protected bool _zoomedToFit;
+
+    PlotDictionaryDelegate _plotDictionaryDelegate;
+    PlotDoneDelegate _plotDoneDelegate;
+    Hashtable _feedbackDictionary;
+
+    public ZoomPlotView() 
+    {
+        InitializeComponent();
+
+        _g2 = new G2();
+        _prileza = new PRILEZA(_g2);
+
+
+        _enabled = true;
+
+        _mouseMode = 1;
+
+        _useShadedZoomRect = true;
+
+        _zoomedToFit = true;
+        _isotropic = false;
+
+        _xMin = -1.0;
+        _xMax = 1.0;
+        _yMin = -1.0;
+        _yMax = 1.0;
+    }
+
+    public void setPlotDoneDelegate( PlotDoneDelegate d)
+    {
+        _plotDoneDelegate = d;
+    }
+
+    public void setFeedbackDictionary( Hashtable d)
+    {
+        _feedbackDictionary = d;
+    }
+
+    public Hashtable feedbackDictionary()
+    {
+        return _feedbackDictionary;
+    }
+
+    public void setPlotDictionaryDelegate(PlotDictionaryDelegate plotDictionaryDelegate)
+    {
+        _plotDictionaryDelegate = plotDictionaryDelegate;
+    }
+
+    private void InitializeComponent()
+    {
+        this.SuspendLayout();
+        // 
+        // ZoomPlotView
+        // 
+        this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+        this.Name = "ZoomPlotView";
+        this.Enter += new System.EventHandler(this.ZoomPlotView_Enter);
+        this.ResumeLayout(false);
+
+    }
+
+    public override void zoom(NSRect r, bool zoomOut)
+    {
+        base.zoom(r, zoomOut);
+
+        _zoomedToFit = false;
+    }
+
+    public override void zoomToFit(object sender)
+    {
+        base.zoomToFit(sender);
+
+        _zoomedToFit = true;
+    }
+
+    protected void myPropertySetter( object o, PRILEZA prileza)
+    {
+        G2 ags = prileza.g2();
+
+        if (o is Color)
+        {
+            ags.setPen(new Pen((Color)o));
+            return;
+        }
+
+        if (o is Hashtable)
+        {
+            Hashtable pd = (Hashtable)o;
+            if ( pd.ContainsKey( "color"))
+            {
+                ags.setPen(new Pen((Color)pd["color"]));
+            }
+            if ( pd.ContainsKey( "dashed"))
+            {
+                ags.dash( ((bool)pd["dashed"] ? 1 : 0));
+            }
+            else
+            {
+                ags.dash( 0);
+            }
+
+            if (pd.ContainsKey("drawAsDots"))
+            {
+                _prileza.setDrawAsDots((bool)pd["drawAsDots"]);
+            }
+            else
+            {
+                _prileza.setDrawAsDots(false);
+            }
+
+            if (pd.ContainsKey("drawAsSquares"))
+            {
+                _prileza.setDrawAsSquares((bool)pd["drawAsSquares"]);
+            }
+            else
+            {
+                _prileza.setDrawAsSquares(false);
+            }
+
+            if (pd.ContainsKey("dotSize"))
+            {
+                _prileza.setDotSize((double)pd["dotSize"]);
+            }
+            else
+            {
+                _prileza.setDotSize(3);
+            }
+        }
+  }
+
+    protected virtual Hashtable defaultPlotDictionary()
+    {
+        Hashtable pd = new Hashtable();
+
+        pd.Add("title", "ZoomPlotView");
+
+        pd.Add("xLabel", "x");
+        pd.Add("yLabel", "y");
+
+        return pd;
+    }
+
+    protected Hashtable plotDictionary()
+    {
+        Hashtable pd = null;
+
+        if (_plotDictionaryDelegate != null)
+        {
+            pd = _plotDictionaryDelegate();
+        }
+
+        if (pd == null)
+        {
+            pd = defaultPlotDictionary();
+        }
+
+        if (!_zoomedToFit)
+        {
+            pd["xMin"] = _xMin;
+            pd["xMax"] = _xMax;
+            pd["yMin"] = _yMin;
+            pd["yMax"] = _yMax;
+        }
+
+        return pd;
+    }
+
+    public override void drawRect(NSRect rect)
+    {
+        drawContent(_graphics, contentOptions());
+
+        if (drawZoomRect && _useShadedZoomRect)
+        {
+            double minX = zoomRect.origin.x;
+            double minY = zoomRect.origin.y;
+            double maxX = zoomRect.origin.x + zoomRect.size.width;
+            double maxY = zoomRect.origin.y + zoomRect.size.height;
+
+            _prileza.restoreDataCoordinateSystem();
+
+            double left, bottom, right, top;
+            _prileza.encode(minX, minY, out left, out bottom);
+            _prileza.encode(maxX, maxY, out right, out top);
+
+            double temp;
+            if( right < left)
+            {
+                temp = left;
+                left = right;
+                right = temp;
+            }
+
+            if( top < bottom)
+            {
+                temp = bottom;
+                bottom = top;
+                top = temp;
+            }
+
+            Rectangle r = new Rectangle((int)left, (int)bottom, (int)(right - left), (int)(top - bottom));
+            _graphics.FillRectangle(new SolidBrush(Color.FromArgb(25, Color.Black)), r);
+            _graphics.DrawRectangle(new Pen(Brushes.Black, (float)gPixelX), r);
+        }
+    }
+
+    public override void drawContent(Graphics graphics, Hashtable options)
+    {
+        Font font = new Font("Arial", 10.0f);
+
+        graphics.Clear(Color.White);
+
+        _g2.setGraphics( graphics);
+        _g2.frame(0, Size.Width, 0, Size.Height);
+        _g2.window(-1.0, 1.0, -1.0, 1.0);
+
+        drawGraph(plotDictionary());
+    }
+
+    public virtual void drawGraph(Hashtable plotDictionary)
+    {
+        bool drawTestPattern = true;
+        bool drawZeroLines = false;
+
+        _prileza = new PRILEZA(_g2);
+
+        if (plotDictionary.ContainsKey("drawZeroLines"))
+        {
+            drawZeroLines = (bool)plotDictionary["drawZeroLines"];
+        }
+
+        if (drawZeroLines)
+        {
+            _prileza.setGridf(2);
+        }
+
+        if (plotDictionary.ContainsKey("drawTestPattern"))
+        {
+            drawTestPattern = (bool)plotDictionary["drawTestPattern"];
+        }
+
+        ArrayList curveDictionaries = null;
+        if( plotDictionary.ContainsKey("curves"))
+        {
+            curveDictionaries = (ArrayList)plotDictionary["curves"];
+        }
+
+        if( drawTestPattern && curveDictionaries == null)
+        {
+            const int maxPointCount = 100;
+
+            double[] x = new double[maxPointCount];
+            double[] y1 = new double[maxPointCount];
+            double[] y2 = new double[maxPointCount];
+
+            for (int i = 0; i < maxPointCount; i++)
+            {
+                double v = 0.05 * i;
+                x[i] = v;
+                y1[i] = Math.Cos(v);
+                y2[i] = Math.Sin(v);
+            }
+
+            _prileza.addCurve(maxPointCount, x, y1, Color.Red);
+            _prileza.addCurve(maxPointCount, x, y2, Color.Green);
+        }
+        else if (curveDictionaries != null)
+        {
+            foreach (Hashtable curveDictionary in curveDictionaries)
+            {
+                if (curveDictionary.ContainsKey("xSeries") && curveDictionary.ContainsKey("ySeries"))
+                {
+                    double[] xSeries = (double[])curveDictionary["xSeries"];
+                    double[] ySeries = (double[])curveDictionary["ySeries"];
+
+                    _prileza.addCurve(xSeries.GetLength(0), xSeries, ySeries, curveDictionary);
+                }
+            }
+        }
+
+        _prileza.setPropertySetter(new PRILEZA.PropertySetter(myPropertySetter));
+
+        _g2.dash(0);
+
+        if (plotDictionary.ContainsKey("scaleOnlyExpands"))
+        {
+            _prileza.scaleOnlyExpands((bool)plotDictionary["scaleOnlyExpands"]);
+        }
+
+        // equalAxis means that the iso lines in the data space will appear at a 45 degree angle
+        // to the edge of the graph
+        if (plotDictionary.ContainsKey("equalAxis"))
+        {
+            _prileza.setSquaref((bool)plotDictionary["equalAxis"]);
+        }
+
+        // isotropic means that the vertical and horizontal data increments will appear the
+        // same length in the graph
+        if (plotDictionary.ContainsKey("isotropic"))
+        {
+            _prileza.setIsotropic((bool)plotDictionary["isotropic"]);
+        }
+
+        if (plotDictionary.ContainsKey("plotTight"))
+        {
+            bool tight = (bool)plotDictionary["plotTight"];
+            _prileza.xmintight(tight);
+            _prileza.xmaxtight(tight);
+            _prileza.ymintight(tight);
+            _prileza.ymaxtight(tight);
+        }
+
+        if (plotDictionary.ContainsKey("xTight"))
+        {
+            bool tight = (bool)plotDictionary["xTight"];
+            _prileza.xmintight(tight);
+            _prileza.xmaxtight(tight);
+        }
+
+        if (plotDictionary.ContainsKey("yTight"))
+        {
+            bool tight = (bool)plotDictionary["yTight"];
+            _prileza.ymintight(tight);
+            _prileza.ymaxtight(tight);
+        }
+
+        if (plotDictionary.ContainsKey("xMin"))
+        {
+            _prileza.xmin((double)plotDictionary["xMin"]);
+        }
+        if (plotDictionary.ContainsKey("xMax"))
+        {
+            _prileza.xmax((double)plotDictionary["xMax"]);
+        }
+        if (plotDictionary.ContainsKey("yMin"))
+        {
+            _prileza.ymin((double)plotDictionary["yMin"]);
+        }
+        if (plotDictionary.ContainsKey("yMax"))
+        {
+            _prileza.ymax((double)plotDictionary["yMax"]);
+        }
+
+        try
+        {
+            _prileza.plot();
+        }
+        catch
+        {
+        }
+
+        if( drawZoomRect && ! _useShadedZoomRect)
+        {
+            _g2.move(ZoomView.zoomRect.origin.x, ZoomView.zoomRect.origin.y);
+            _g2.draw(ZoomView.zoomRect.origin.x + ZoomView.zoomRect.size.width, ZoomView.zoomRect.origin.y + 0.0 * ZoomView.zoomRect.size.height);
+            _g2.draw(ZoomView.zoomRect.origin.x + ZoomView.zoomRect.size.width, ZoomView.zoomRect.origin.y + ZoomView.zoomRect.size.height);
+            _g2.draw(ZoomView.zoomRect.origin.x + 0.0 * ZoomView.zoomRect.size.width, ZoomView.zoomRect.origin.y + ZoomView.zoomRect.size.height);
+            _g2.draw(ZoomView.zoomRect.origin.x + 0.0 * ZoomView.zoomRect.size.width, ZoomView.zoomRect.origin.y + 0.0 * ZoomView.zoomRect.size.height);
+        }
+
+        string title = null, xLabel = null, yLabel = null;
+        if (plotDictionary.ContainsKey("title"))
+        {
+            title = (string) plotDictionary["title"];
+        }
+        if (plotDictionary.ContainsKey("xLabel"))
+        {
+            xLabel = (string) plotDictionary["xLabel"];
+        }
+        if (plotDictionary.ContainsKey("yLabel"))
+        {
+            yLabel = (string) plotDictionary["yLabel"];
+        }
+        _prileza.drawTitle( title, xLabel, yLabel);
+
+        if (_zoomedToFit)
+        {
+            _prileza.getRange( out _xMin, out _xMax, out _yMin, out _yMax);
+            updateWindowUserCoordinates();
+        }
+
+        double currentXMin, currentXMax, currentYMin, currentYMax;
+        _prileza.getRange(out currentXMin, out currentXMax, out currentYMin, out currentYMax);
+
+        Hashtable d = new Hashtable();
+        d["xMin"] = currentXMin;
+        d["xMax"] = currentXMax;
+        d["yMin"] = currentYMin;
+        d["yMax"] = currentYMax;
+        setFeedbackDictionary(d);
+
+        _prileza.getDataRange( out _xMinMin, out _xMaxMax, out _yMinMin, out _yMaxMax);
+
+        if (_plotDoneDelegate != null)
+        {
+            _plotDoneDelegate();
+        }
+    }
+
+    public override NSPoint userPointForViewPoint(NSPoint p)
+    {
+        _prileza.restoreDataCoordinateSystem();
+
+        double resolvedX, resolvedY;
+
+        _prileza.resolve( p.x, p.y, out resolvedX, out resolvedY);
+
+        NSPoint resolved;
+        resolved.x = resolvedX;
+        resolved.y = resolvedY;
+
+        return resolved;
+    }
+
+    public override Extents extents()
+    {
+        Extents e = new Extents();
+
+        if (_prileza == null)
+        {
+            return base.extents();
+        }
+
+        _prileza.getDataRange(out e.xMin, out e.xMax, out e.yMin, out e.yMax);
+        e.zMax = 1.0;
+
+        if (e.isZeroVolume())
+        {
+            e = base.extents();
+        }
+
+        return e;
+    }
+
+    private void ZoomPlotView_Enter(object sender, EventArgs e)
+    {
+      this.Cursor = cursorForMouseMode(_mouseMode);
+    }
+}

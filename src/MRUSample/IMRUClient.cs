@@ -1,0 +1,7 @@
+namespace MRUSample
+{
+    public interface IMRUClient
+    {
+        void OpenMRUFile(string fileName);
+    }
+}

@@ -1,0 +1,8 @@
+namespace BiotSavart.Editor
+{
+    public class CurrentInfoidStrings
+    {
+        public string name;
+        public string current;
+    }  // class CurrentInfoidStrings
+}

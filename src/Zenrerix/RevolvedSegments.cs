@@ -1,0 +1,8 @@
+namespace Zenrerix
+{
+    public enum RevolvedSegments
+    {
+        All = 0,
+        LastSegmentsOnly = 1,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenrerix
+{
+    public enum TorusOrientation
+    {
+        Default = 0,
+        Solenoid = 1,
+    }
+}
