@@ -40,6 +40,11 @@ public class G2 {
   private double _theta;
   private PolyState _pstate;
   private g2stack _stack;
+  /// one 3x3 matrix of the transform stack, linked to the one pushed before it
+  private class g2stack {
+    public double m11, m12, m13, m21, m22, m23, m31, m32, m33;
+    public g2stack prev;
+  }
   private double[] _dash;
   private int _dash_index;
   private PenState _dash_mode;

@@ -2461,7 +2461,7 @@ namespace BiotSavart
 					return OpGeneric1(p_floor, rl);
 				else if (streq(s, "erf"))
 					return OpGeneric1(p_erf, rl);
-				else if (streq(s, "erfd"))
+				else if (streq(s, "erfc"))
 					return OpGeneric1(p_erfc, rl);
 				else if (streq(s, "ceil"))
 					return OpGeneric1(p_ceil, rl);

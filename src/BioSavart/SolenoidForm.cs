@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Tao.OpenGl;
-using BiotSavart.Formula;
 using BiotSavart.Editor;
 
 namespace BiotSavart

@@ -4,8 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Collections;
 using System.Windows.Forms;
 
-public delegate System.Collections.Hashtable PlotDictionaryDelegate();
-public delegate void PlotDoneDelegate();
 
 public class ZoomPlotView : ZoomView
 {

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 public class CMath
 {
 	protected const double DTR = 0.01745329251994329500;
+	protected const double PI = System.Math.PI;
 
 	protected static double fmod(double x, double y)
 	{

@@ -4,5 +4,6 @@ namespace Zenrerix
     {
         All = 0,
         LastSegmentsOnly = 1,
+        None = 2,
     }
 }

@@ -1,6 +1,6 @@
 namespace BiotSavart.BField
 {
-	public class BSolenoidAxial : BiotSavart.CMath
+	public class BSolenoidAxial : CMath
 	{
 		const double MU0_OVER_2 = 6.283185307179586e-07;
 

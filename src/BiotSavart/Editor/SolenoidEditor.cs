@@ -14,7 +14,7 @@ namespace BiotSavart.Editor
         }
 
         override public void makeForm() {
-            _form = new Editor.SolenoidForm();
+            _form = new SolenoidForm();
 			_form.MdiParent = MainWindow.mainWindow;
             _form._editor = this;
 			_form.Show();
@@ -395,6 +395,6 @@ namespace BiotSavart.Editor
 
         // variables
         private Solenoid _solenoid;
-        private Editor.SolenoidForm _form;
+        private SolenoidForm _form;
 	}
 }

@@ -2,8 +2,6 @@ using Tao.OpenGl;
 
 // a GraphicsModel represents the graphics part of a model.  In this program, models are self-contained
 // and have no mutable state besides the time.
-public delegate void ModelChangedDelegate();
-public delegate void ModelRequestsZoomToFitDelegate(GraphicsModel model);
 
 public class GraphicsModel
 {

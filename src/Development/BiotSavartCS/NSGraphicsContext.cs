@@ -3,6 +3,12 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
 
+public struct NSPoint
+{
+	public double x;
+	public double y;
+};
+
 public struct NSSize
 {
 	public double width;

@@ -569,7 +569,7 @@ namespace BiotSavart {
             _selfProbe.setNumberOfPoints(totalM);
             totalM = _selfProbe.numberOfPoints();
             XYZ[] m = _selfProbe.probePoint();
-            _formPathDensity = new BiotSavart.XYZ[totalM];
+            _formPathDensity = new XYZ[totalM];
             j = 0;
             for (i = 0; i < _nLoop; ++i) {
                 rrr = _loop[i].radius;

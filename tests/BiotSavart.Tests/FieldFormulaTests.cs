@@ -1,0 +1,58 @@
+using System;
+using BiotSavart.BField;
+using Xunit;
+
+public class FieldFormulaTests
+{
+	const double MU0 = 4e-7 * Math.PI;
+
+	[Fact]
+	public void LoopOnAxisMatchesTheClosedForm()
+	{
+		double a = 0.05;
+		foreach (double z in new[] { 0.0, 0.02, -0.1 })
+		{
+			double A, Br, Bz, dBrdr, dBrdz, dBzdr, dBzdz;
+			BLoop.b_loop_g(a, 0.0, 0.0, z, out A, out Br, out Bz, out dBrdr, out dBrdz, out dBzdr, out dBzdz);
+			Assert.Equal(MU0 * a * a / (2 * Math.Pow(a * a + z * z, 1.5)), Bz, 12);
+			Assert.Equal(0.0, Br, 15);
+		}
+	}
+
+	// A, Br and Bz of a unit-current loop of radius a in the plane z = 0, summed segment by segment.
+	static void biotSavartSum(double a, double r, double z, out double A, out double Br, out double Bz)
+	{
+		const int n = 20000;
+		A = Br = Bz = 0.0;
+		for (int i = 0; i < n; i++)
+		{
+			double phi = 2 * Math.PI * (i + 0.5) / n, dphi = 2 * Math.PI / n;
+			double dlx = -a * Math.Sin(phi) * dphi, dly = a * Math.Cos(phi) * dphi;
+			double Rx = r - a * Math.Cos(phi), Ry = -a * Math.Sin(phi), Rz = z;
+			double R = Math.Sqrt(Rx * Rx + Ry * Ry + Rz * Rz);
+			double k = 1e-7 / (R * R * R);
+			Br += k * (dly * Rz);
+			Bz += k * (dlx * Ry - dly * Rx);
+			A += 1e-7 * dly / R;
+		}
+	}
+
+	[Fact]
+	public void LoopOffAxisMatchesANumericalBiotSavartSum()
+	{
+		double a = 0.05, r = 0.03, z = 0.02;
+		double A, Br, Bz, dBrdr, dBrdz, dBzdr, dBzdz, An, Brn, Bzn;
+		BLoop.b_loop_g(a, 0.0, r, z, out A, out Br, out Bz, out dBrdr, out dBrdz, out dBzdr, out dBzdz);
+		biotSavartSum(a, r, z, out An, out Brn, out Bzn);
+		Assert.Equal(1.0, Br / Brn, 6);
+		Assert.Equal(1.0, Bz / Bzn, 6);
+		Assert.Equal(1.0, A / An, 6);
+
+		// the gradients are the derivatives of the field
+		double h = 1e-5, A1, Br1, Bz1, A2, Br2, Bz2;
+		biotSavartSum(a, r + h, z, out A1, out Br1, out Bz1);
+		biotSavartSum(a, r - h, z, out A2, out Br2, out Bz2);
+		Assert.Equal(1.0, dBzdr / ((Bz1 - Bz2) / (2 * h)), 4);
+		Assert.Equal(1.0, dBrdr / ((Br1 - Br2) / (2 * h)), 4);
+	}
+}

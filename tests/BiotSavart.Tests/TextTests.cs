@@ -1,0 +1,40 @@
+using System;
+using BiotSavart;
+using Xunit;
+
+public class TextTests
+{
+	[Theory]
+	[InlineData("25 mm", 0.025)]
+	[InlineData("5cm", 0.05)]
+	[InlineData("2 in", 0.0508)]
+	[InlineData("3 ft", 0.9144)]
+	[InlineData("0.3", 0.3)]
+	public void ParameterUnitsGiveMetres(string text, double metres)
+	{
+		Parameter p = new Parameter(text);
+		Assert.Equal(metres, p.mksValue(), 12);
+		Assert.Equal(text, p.ToString());
+	}
+
+	static double evaluate(string statement)
+	{
+		bool assigned;
+		string error;
+		Ni.ni_entity e = Ni.ni_evaluate(statement, out assigned, out error);
+		Ni.ni_clear_workspace();
+		Assert.NotNull(e);
+		return e.p[0];
+	}
+
+	[Fact]
+	public void NiEvaluatesArithmeticAndSpecialFunctions()
+	{
+		Assert.Equal(14.0, evaluate("2+3*4"), 12);
+		Assert.Equal(8.0, evaluate("2^3"), 12);
+		Assert.Equal(0.5204998778130465, evaluate("erf(0.5)"), 12);
+		Assert.Equal(2.209049699858544e-05, evaluate("erfc(3)"), 15);
+		Assert.Equal(0.7651976865579666, evaluate("j0(1)"), 12);
+		Assert.Equal(0.1670246643405832, evaluate("j0(20)"), 12);
+	}
+}
