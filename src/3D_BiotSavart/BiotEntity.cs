@@ -651,8 +651,7 @@ namespace BiotSavart
 		public override void writeText(StringBuilder destination)
 		{
 			base.writeText(destination);
-			if (_visible)
-				destination.Append("visible 1\n");
+			destination.AppendFormat("visible {0}\n", _visible ? 1 : 0);
 			uint r = (uint)(_color.redComponent()*65535);
 			uint g = (uint)(_color.greenComponent()*65535);
 			uint b = (uint)(_color.blueComponent()*65535);

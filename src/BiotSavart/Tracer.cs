@@ -62,12 +62,8 @@ namespace BiotSavart
 		public override void writeText( StringBuilder destination )
 		{
 			base.writeText( destination );
-			if ( _drawPoint ) {
-				destination.AppendFormat( "drawPoint {0}\n", ( _drawPoint ? 1 : 0 ) );
-			}
-			if ( _drawFieldLines ) {
-				destination.AppendFormat( "drawFieldLines {0}\n", ( _drawFieldLines ? 1 : 0 ) );
-			}
+			destination.AppendFormat( "drawPoint {0}\n", ( _drawPoint ? 1 : 0 ) );
+			destination.AppendFormat( "drawFieldLines {0}\n", ( _drawFieldLines ? 1 : 0 ) );
 			destination.AppendFormat( "stepSize {0}\n", _stepSize );
 			destination.AppendFormat( "pathLength {0}\n", _pathLength );
 		}
@@ -214,8 +210,8 @@ namespace BiotSavart
 					break;
 				}
 				if ( iiterations > kMaxIterations ) {
-					MessageBox.Show( "Field line trace aborted",
-					                String.Format( "more than {0} iterations", kMaxIterations ),
+					MessageBox.Show( String.Format( "more than {0} iterations", kMaxIterations ),
+					                "Field line trace aborted",
 					                MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
 					break;
 				}

@@ -883,6 +883,7 @@ namespace BiotSavart
 
             field.A.x = field.A.y = field.A.z = 0.0;
             field.B.x = field.B.y = field.B.z = 0.0;
+            field.C = new XYZTensor();
             v = _path.getList();
             if (v != null)
             {

@@ -56,3 +56,41 @@ public class FieldFormulaTests
 		Assert.Equal(1.0, dBrdr / ((Br1 - Br2) / (2 * h)), 4);
 	}
 }
+
+public class ParaxialTests
+{
+	[Fact]
+	public void JacksonLoopAgreesWithBLoopNearTheAxis()
+	{
+		double a = 0.05;
+		foreach (double[] p in new[] { new[] { 0.002, 0.01 }, new[] { 0.01, -0.03 } })
+		{
+			double[] b = new double[7], j = new double[7];
+			BLoop.b_loop_g(a, 0.0, p[0], p[1], out b[0], out b[1], out b[2], out b[3], out b[4], out b[5], out b[6]);
+			Jackson.jf_loop_g(a, p[0], p[1], out j[0], out j[1], out j[2], out j[3], out j[4], out j[5], out j[6]);
+			for (int k = 0; k < 7; k++)
+				Assert.Equal(1.0, j[k] * 2e-7 * System.Math.PI / b[k], 6);
+		}
+	}
+
+	[Fact]
+	public void JacksonSolenoidAgreesWithItsLoopsNearTheAxis()
+	{
+		// a winding of 20 x 400 loops of equal current, against the paraxial field per unit current density
+		double a = 0.1, b = 0.12, L = 0.5, r = 0.01, z = 0.2;
+		int nu = 20, nv = 400;
+		double[] sum = new double[7], j = new double[7];
+		for (int iu = 0; iu < nu; iu++)
+			for (int iv = 0; iv < nv; iv++)
+			{
+				double[] e = new double[7];
+				BLoop.b_loop_g(a + (b - a) * (iu + 0.5) / nu, 0.0, r, z - (-L / 2 + L * (iv + 0.5) / nv),
+					out e[0], out e[1], out e[2], out e[3], out e[4], out e[5], out e[6]);
+				for (int k = 0; k < 7; k++)
+					sum[k] += e[k] * (b - a) * L / (nu * nv);
+			}
+		Jackson.jf_solenoid_g(a, b, L, r, z, out j[0], out j[1], out j[2], out j[3], out j[4], out j[5], out j[6]);
+		for (int k = 0; k < 7; k++)
+			Assert.Equal(1.0, j[k] * 2e-7 * System.Math.PI / sum[k], 4);
+	}
+}

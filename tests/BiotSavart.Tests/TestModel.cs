@@ -1,0 +1,38 @@
+using System.IO;
+using BiotSavart;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Documents made from model text, as the program reads them, and the example model file.
+static class TestModel
+{
+	public const double MU0 = 4e-7 * System.Math.PI;
+
+	public static string examplePath()
+	{
+		string dir = System.AppDomain.CurrentDomain.BaseDirectory;
+		while (!File.Exists(System.IO.Path.Combine(dir, "examples/coils.txt")))
+			dir = System.IO.Path.GetDirectoryName(dir);
+		return System.IO.Path.Combine(dir, "examples/coils.txt");
+	}
+
+	public static BiotDoc document(string text)
+	{
+		BiotDoc doc = new BiotDoc();
+		doc.readText(text, false);
+		return doc;
+	}
+
+	public static T find<T>(BiotDoc doc, string name) where T : BiotObject
+	{
+		return (T)doc.objects().Find(o => o is T && o.name() == name);
+	}
+
+	public static string temporaryFile(string text)
+	{
+		string file = System.IO.Path.GetTempFileName();
+		File.WriteAllText(file, text);
+		return file;
+	}
+}
