@@ -77,6 +77,7 @@ namespace BiotSavart
 			_biotModel.add(o);
 			if (_menuTable != null)
 				_menuTable.add(o, o.name(), o.menuTableType());
+			setChanged(true);
 			fieldChanged();
 		}
 
@@ -93,6 +94,7 @@ namespace BiotSavart
 				_menuTable.remove(o);
 			o._selectionChangedDelegate -= selectionChanged;
 			o.setBiotDoc(null);
+			setChanged(true);
 			fieldChanged();
 		}
 

@@ -36,3 +36,31 @@ static class TestModel
 		return file;
 	}
 }
+
+static class TestMenu
+{
+	// the menu item at the end of a path of menu texts, as the user finds it
+	public static System.Windows.Forms.ToolStripMenuItem item(System.Windows.Forms.Form window, params string[] path)
+	{
+		System.Windows.Forms.ToolStripItemCollection items = window.MainMenuStrip.Items;
+		System.Windows.Forms.ToolStripMenuItem found = null;
+		foreach (string text in path)
+		{
+			found = null;
+			foreach (System.Windows.Forms.ToolStripItem i in items)
+				if (i is System.Windows.Forms.ToolStripMenuItem && i.Text.Replace("&", "") == text)
+					found = (System.Windows.Forms.ToolStripMenuItem)i;
+			Assert.NotNull(found);
+			items = found.DropDownItems;
+		}
+		return found;
+	}
+
+	public static bool has(System.Windows.Forms.ToolStripMenuItem menu, string text)
+	{
+		foreach (System.Windows.Forms.ToolStripItem i in menu.DropDownItems)
+			if (i.Text == text)
+				return true;
+		return false;
+	}
+}

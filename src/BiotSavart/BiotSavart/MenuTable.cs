@@ -55,7 +55,7 @@ public class MenuTable
         {
             ToolStripSeparator originSeparator = new ToolStripSeparator();
             originSeparator.Tag = new MenuTableTag(type, null);
-            _menu.DropDownItems.Insert(0, originSeparator);
+            _menu.DropDownItems.Insert(_origin, originSeparator);
             _origin++;
         }
         locToInsert = _origin;
@@ -125,7 +125,7 @@ public class MenuTable
     {
         int i;
         int segmentIndex = -1;
-        for (i = 0; i < _menu.DropDownItems.Count; i++)
+        for (i = _origin; i < _menu.DropDownItems.Count; i++)
         {
             MenuTableTag tag = _menu.DropDownItems[i].Tag as MenuTableTag;
             if (theObject == tag.RepresentedObject)
