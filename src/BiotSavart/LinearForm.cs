@@ -11,7 +11,7 @@ namespace BiotSavart {
         private TabPage tab2;
         public DataGridView dataGridView1;
         private DataGridViewTextBoxColumn plotName;
-        private DataGridViewCheckBoxColumn plotIncluded;
+        private DataGridViewComboBoxColumn plotIncluded;
         private TabPage tab3;
         private Label label1;
         public ComboBox versus;
@@ -68,7 +68,7 @@ namespace BiotSavart {
             this.tab2 = new System.Windows.Forms.TabPage();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
             this.plotName = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.plotIncluded = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.plotIncluded = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.tab3 = new System.Windows.Forms.TabPage();
             this.label1 = new System.Windows.Forms.Label();
             this.versus = new System.Windows.Forms.ComboBox();
@@ -158,10 +158,9 @@ namespace BiotSavart {
             // plotIncluded
             // 
             this.plotIncluded.DataPropertyName = "included";
-            this.plotIncluded.FalseValue = "False";
             this.plotIncluded.HeaderText = "plot";
+            this.plotIncluded.Items.AddRange(new object[] {"True", "False"});
             this.plotIncluded.Name = "plotIncluded";
-            this.plotIncluded.TrueValue = "True";
             // 
             // dataGridView1
             // 

@@ -580,7 +580,10 @@ namespace BiotSavart
 
 		private void child_TextChanged(object sender, EventArgs e)
 		{
-			_windowMenuTable.changeNameOfObject(sender, ((Form)sender).Text);
+			Form child = (Form)sender;
+			_windowMenuTable.changeNameOfObject(child, child.Text);
+			child.Width += 1;	// makes Mono draw the new title of an MDI child
+			child.Width -= 1;
 		}
 	}
 }

@@ -64,3 +64,31 @@ static class TestMenu
 		return false;
 	}
 }
+
+static class TestForm
+{
+	public static System.Windows.Forms.Control find(System.Windows.Forms.Control root, string text)
+	{
+		foreach (System.Windows.Forms.Control c in root.Controls)
+		{
+			if (c.Text == text)
+				return c;
+			System.Windows.Forms.Control found = find(c, text);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	public static void click(System.Windows.Forms.Control root, string text)
+	{
+		((System.Windows.Forms.Button)find(root, text)).PerformClick();
+	}
+
+	// opens the object's editor as the program does, and answers its form
+	public static T edit<T>(BiotObject o) where T : System.Windows.Forms.Form
+	{
+		o.edit();
+		return (T)o.editor().form();
+	}
+}

@@ -1171,7 +1171,7 @@ namespace BiotSavart {
         }
 
         private void bAdd_Click(object sender, EventArgs e) {
-            dataGridView1.Rows.Add(1);
+            ((System.Data.DataTable)dataGridView1.DataSource).Rows.Add();
         }
 
         private void bLinkedFlux_Click(object sender, EventArgs e) {
