@@ -719,6 +719,7 @@ namespace BiotSavart
 					}
 					else
 						s = "";
+					continue;
 				}
 				else if ((k = is_variable(s, out pc)) != 0)
 				{

@@ -18,7 +18,7 @@ public class PlanarPlotInterface
 	}
 	public System.Collections.Hashtable plotDictionary()
 	{
-		return new System.Collections.Hashtable(_plotDictionary);
+		return (_plotDictionary == null) ? null : new System.Collections.Hashtable(_plotDictionary);
 		
 	}
 	public void setProbe(Planar probe)

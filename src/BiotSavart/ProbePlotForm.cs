@@ -88,7 +88,7 @@ namespace BiotSavart
 			// 
 			// ProbePlotForm
 			// 
-			this.ClientSize = new System.Drawing.Size(480, 360);
+			this.ClientSize = new System.Drawing.Size(440, 320);
 			this.ControlBox = false;
 			this.Controls.Add(this.toolStrip1);
 			this.Controls.Add(this.statusStrip1);

@@ -169,7 +169,7 @@ namespace BiotSavart
         }
         public Hashtable plotDictionary()
         {
-            return new Hashtable(_plotDictionary);
+            return (_plotDictionary == null) ? null : new Hashtable(_plotDictionary);
         }
 
         public void setProbe(Linear probe)

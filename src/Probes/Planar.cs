@@ -69,6 +69,7 @@ public class Planar : Probe
 			if(!scanner.scanDouble(ref ux)) return ReadTextResult.Fail;
 			if(!scanner.scanDouble(ref uy)) return ReadTextResult.Fail;
 			if(!scanner.scanDouble(ref uz)) {uz=uy; uy=0;}
+			scanner.scanCharactersFromSet(RSCharacterSet.whitespaceCharacterSet());
 			scanner.scanCharactersFromSet(RSCharacterSet.alphanumericCharacterSet(),out units);
 			probeUX = new Parameter(ux,units);probeU.x = probeUX.mksValue();
 			probeUY = new Parameter(uy,units);probeU.y = probeUY.mksValue();
@@ -81,6 +82,7 @@ public class Planar : Probe
 			if(!scanner.scanDouble(ref vx)) return ReadTextResult.Fail;
 			if(!scanner.scanDouble(ref vy)) return ReadTextResult.Fail;
 			if(!scanner.scanDouble(ref vz)) {vz=vy; vy=0;}
+			scanner.scanCharactersFromSet(RSCharacterSet.whitespaceCharacterSet());
 			scanner.scanCharactersFromSet(RSCharacterSet.alphanumericCharacterSet(),out units);
 			probeVX = new Parameter(vx,units);probeV.x = probeVX.mksValue();
 			probeVY = new Parameter(vy,units);probeV.y = probeVY.mksValue();

@@ -784,6 +784,7 @@ namespace BiotSavart
 
 			bool jump;
 			string jumpTarget;
+			e = null;
 			try {
 				e = Ni.ni_evaluate(_macro, out jump, out jumpTarget);
 			} catch {
