@@ -1,13 +1,17 @@
 using System;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Text;
 using System.Windows.Forms;
 
 namespace BiotSavart
 {
 	/// <summary>
 	/// The MDI parent window: the open document's 3-D view beside the editor and plot windows, and the menus
-	/// that open, save and close the document, add objects, turn the view, compute and list the windows.
+	/// that open, save and close the document, add and delete objects, export results, turn the view, compute
+	/// and list the windows.
 	/// </summary>
-	public class MainWindow : Form
+	public class MainWindow : Form, MRUSample.IMRUClient
 	{
 		public static MainWindow mainWindow;
 
@@ -15,13 +19,18 @@ namespace BiotSavart
 		private ToolStripMenuItem fileMenu;
 		private ToolStripMenuItem newMenuItem;
 		private ToolStripMenuItem openMenuItem;
+		private ToolStripMenuItem recentMenu;
+		private ToolStripMenuItem importMenuItem;
 		private ToolStripMenuItem saveMenuItem;
 		private ToolStripMenuItem saveAsMenuItem;
+		private ToolStripMenuItem exportMenuItem;
+		private ToolStripMenuItem savePictureMenuItem;
 		private ToolStripMenuItem closeMenuItem;
 		private ToolStripSeparator fileSeparator1;
 		private ToolStripMenuItem exitMenuItem;
 		private ToolStripMenuItem objectsMenu;
 		private ToolStripMenuItem newObjectMenu;
+		private ToolStripMenuItem deleteMenuItem;
 		private ToolStripMenuItem viewMenu;
 		private ToolStripMenuItem selectMenuItem;
 		private ToolStripMenuItem zoomMenuItem;
@@ -43,6 +52,8 @@ namespace BiotSavart
 		private ToolStripMenuItem computeMenuItem;
 		private ToolStripMenuItem stopMenuItem;
 		private ToolStripMenuItem windowMenu;
+		private ToolStripMenuItem helpMenu;
+		private ToolStripMenuItem checkForUpdatesMenuItem;
 		private StatusStrip statusStrip1;
 		private ToolStripStatusLabel selectionLabel;
 		private BasicOpenGLView view;
@@ -51,6 +62,7 @@ namespace BiotSavart
 		private BiotDoc _biotDoc;
 		private MenuTable _objectMenuTable = new MenuTable();
 		private MenuTable _windowMenuTable = new MenuTable();
+		private MRUSample.MRUManager _mruManager;
 		// asks whether to save the changes of the document before it closes: Yes, No or Cancel
 		public DocumentSaveDelegate _documentSaveDelegate;
 
@@ -63,6 +75,7 @@ namespace BiotSavart
 				newObjectMenu.DropDownItems.Add(type, null, new EventHandler(this.newObject_Click));
 			_objectMenuTable.setMenu(objectsMenu);
 			_windowMenuTable.setMenu(windowMenu);
+			_mruManager = new MRUSample.MRUManager(this, recentMenu, "Software\\Zenrerix\\BiotSavart\\Recent Files");
 			foreach (Control c in Controls)
 			{
 				if (c is MdiClient)
@@ -95,13 +108,18 @@ namespace BiotSavart
 			this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
 			this.newMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.openMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.recentMenu = new System.Windows.Forms.ToolStripMenuItem();
+			this.importMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.saveMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.saveAsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.exportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.savePictureMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.closeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.fileSeparator1 = new System.Windows.Forms.ToolStripSeparator();
 			this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.objectsMenu = new System.Windows.Forms.ToolStripMenuItem();
 			this.newObjectMenu = new System.Windows.Forms.ToolStripMenuItem();
+			this.deleteMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.viewMenu = new System.Windows.Forms.ToolStripMenuItem();
 			this.selectMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.zoomMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -123,6 +141,8 @@ namespace BiotSavart
 			this.computeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.stopMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.windowMenu = new System.Windows.Forms.ToolStripMenuItem();
+			this.helpMenu = new System.Windows.Forms.ToolStripMenuItem();
+			this.checkForUpdatesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.statusStrip1 = new System.Windows.Forms.StatusStrip();
 			this.selectionLabel = new System.Windows.Forms.ToolStripStatusLabel();
 			this.view = new BasicOpenGLView();
@@ -133,13 +153,14 @@ namespace BiotSavart
 			// menuStrip1
 			// 
 			this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.fileMenu, this.objectsMenu, this.viewMenu, this.computeMenu, this.windowMenu});
+				this.fileMenu, this.objectsMenu, this.viewMenu, this.computeMenu, this.windowMenu, this.helpMenu});
 			this.menuStrip1.Name = "menuStrip1";
 			// 
 			// fileMenu
 			// 
 			this.fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.newMenuItem, this.openMenuItem, this.saveMenuItem, this.saveAsMenuItem, this.closeMenuItem,
+				this.newMenuItem, this.openMenuItem, this.recentMenu, this.importMenuItem, this.saveMenuItem,
+				this.saveAsMenuItem, this.exportMenuItem, this.savePictureMenuItem, this.closeMenuItem,
 				this.fileSeparator1, this.exitMenuItem});
 			this.fileMenu.Name = "fileMenu";
 			this.fileMenu.Text = "&File";
@@ -151,6 +172,11 @@ namespace BiotSavart
 			this.openMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O;
 			this.openMenuItem.Text = "&Open...";
 			this.openMenuItem.Click += new System.EventHandler(this.openMenuItem_Click);
+			this.recentMenu.Name = "recentMenu";
+			this.recentMenu.Text = "Open &Recent";
+			this.importMenuItem.Name = "importMenuItem";
+			this.importMenuItem.Text = "&Import Conductors...";
+			this.importMenuItem.Click += new System.EventHandler(this.importMenuItem_Click);
 			this.saveMenuItem.Name = "saveMenuItem";
 			this.saveMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S;
 			this.saveMenuItem.Text = "&Save";
@@ -158,6 +184,12 @@ namespace BiotSavart
 			this.saveAsMenuItem.Name = "saveAsMenuItem";
 			this.saveAsMenuItem.Text = "Save &As...";
 			this.saveAsMenuItem.Click += new System.EventHandler(this.saveAsMenuItem_Click);
+			this.exportMenuItem.Name = "exportMenuItem";
+			this.exportMenuItem.Text = "&Export Results...";
+			this.exportMenuItem.Click += new System.EventHandler(this.exportMenuItem_Click);
+			this.savePictureMenuItem.Name = "savePictureMenuItem";
+			this.savePictureMenuItem.Text = "Save &Picture...";
+			this.savePictureMenuItem.Click += new System.EventHandler(this.savePictureMenuItem_Click);
 			this.closeMenuItem.Name = "closeMenuItem";
 			this.closeMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.W;
 			this.closeMenuItem.Text = "&Close";
@@ -169,11 +201,14 @@ namespace BiotSavart
 			// objectsMenu
 			// 
 			this.objectsMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.newObjectMenu});
+				this.newObjectMenu, this.deleteMenuItem});
 			this.objectsMenu.Name = "objectsMenu";
 			this.objectsMenu.Text = "&Objects";
 			this.newObjectMenu.Name = "newObjectMenu";
 			this.newObjectMenu.Text = "&New";
+			this.deleteMenuItem.Name = "deleteMenuItem";
+			this.deleteMenuItem.Text = "&Delete";
+			this.deleteMenuItem.Click += new System.EventHandler(this.deleteMenuItem_Click);
 			// 
 			// viewMenu
 			// 
@@ -249,6 +284,16 @@ namespace BiotSavart
 			this.windowMenu.Name = "windowMenu";
 			this.windowMenu.Text = "&Window";
 			// 
+			// helpMenu
+			// 
+			this.helpMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+				this.checkForUpdatesMenuItem});
+			this.helpMenu.Name = "helpMenu";
+			this.helpMenu.Text = "&Help";
+			this.checkForUpdatesMenuItem.Name = "checkForUpdatesMenuItem";
+			this.checkForUpdatesMenuItem.Text = "Check for &Updates";
+			this.checkForUpdatesMenuItem.Click += new System.EventHandler(this.checkForUpdatesMenuItem_Click);
+			// 
 			// statusStrip1
 			// 
 			this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -320,6 +365,14 @@ namespace BiotSavart
 			BiotDoc doc = new BiotDoc();
 			doc.readFile(fileName);
 			setDocument(doc);
+			_mruManager.Add(fileName);
+		}
+
+		// a recent file, chosen in the File menu
+		public void OpenMRUFile(string fileName)
+		{
+			if (closeDocument())
+				openFile(fileName);
 		}
 
 		// Closes the open document, after asking whether to save its changes; false when the user cancels.
@@ -347,6 +400,7 @@ namespace BiotSavart
 			if (_biotDoc.fileName() == null)
 				return saveAs();
 			_biotDoc.writeFile(_biotDoc.fileName());
+			_mruManager.Add(_biotDoc.fileName());
 			return true;
 		}
 
@@ -358,7 +412,29 @@ namespace BiotSavart
 			if (dialog.ShowDialog(this) != DialogResult.OK)
 				return false;
 			_biotDoc.writeFile(dialog.FileName);
+			_mruManager.Add(dialog.FileName);
 			return true;
+		}
+
+		// a probe's results as text: the field, and the gradient, the vector potential and the extra results it has
+		public void exportResults(Probe probe, string fileName)
+		{
+			StringBuilder text = new StringBuilder();
+			text.Append("# x y z Bx By Bz B\n" + probe.resultInStringForm());
+			if (probe.canExportGradient())
+				text.Append("# x y z dBxdx dBxdy dBxdz dBydx dBydy dBydz dBzdx dBzdy dBzdz\n" + probe.resultGradientInStringForm());
+			if (probe.canExportVectorPotential())
+				text.Append("# x y z Ax Ay Az A\n" + probe.resultVectorPotentialInStringForm());
+			text.Append("# " + probe.extraResults() + "\n");
+			File.WriteAllText(fileName, text.ToString());
+		}
+
+		// the 3-D view, drawn afresh and read back
+		public void savePicture(string fileName)
+		{
+			view.MakeCurrent();
+			view.drawRect(view.bounds());
+			view.GrabScreenshot().Save(fileName, ImageFormat.Png);
 		}
 
 		public BiotObject addNewObject(string type)
@@ -389,6 +465,7 @@ namespace BiotSavart
 			view.prepareOpenGL();
 			view.reshape();
 			view.zoomToFit(this);
+			BeginInvoke(new MethodInvoker(Program.notifyOfUpdates));
 		}
 
 		private void MainWindow_FormClosing(object sender, FormClosingEventArgs e)
@@ -416,6 +493,14 @@ namespace BiotSavart
 				openFile(dialog.FileName);
 		}
 
+		private void importMenuItem_Click(object sender, EventArgs e)
+		{
+			OpenFileDialog dialog = new OpenFileDialog();
+			dialog.Filter = "BiotSavart models (*.txt)|*.txt|All files (*.*)|*.*";
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+				_biotDoc.importFile(dialog.FileName);
+		}
+
 		private void saveMenuItem_Click(object sender, EventArgs e)
 		{
 			save();
@@ -424,6 +509,29 @@ namespace BiotSavart
 		private void saveAsMenuItem_Click(object sender, EventArgs e)
 		{
 			saveAs();
+		}
+
+		private void exportMenuItem_Click(object sender, EventArgs e)
+		{
+			Probe probe = (Probe)_biotDoc.selectedObjects().Find(o => o is Probe);
+			if (probe == null)
+			{
+				MessageBox.Show("Select the probe whose results to export.", "Export Results");
+				return;
+			}
+			SaveFileDialog dialog = new SaveFileDialog();
+			dialog.FileName = probe.name() + ".txt";
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+				exportResults(probe, dialog.FileName);
+		}
+
+		private void savePictureMenuItem_Click(object sender, EventArgs e)
+		{
+			SaveFileDialog dialog = new SaveFileDialog();
+			dialog.Filter = "PNG pictures (*.png)|*.png";
+			dialog.FileName = System.IO.Path.GetFileNameWithoutExtension(documentName()) + ".png";
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+				savePicture(dialog.FileName);
 		}
 
 		private void closeMenuItem_Click(object sender, EventArgs e)
@@ -440,6 +548,16 @@ namespace BiotSavart
 		private void newObject_Click(object sender, EventArgs e)
 		{
 			addNewObject(((ToolStripItem)sender).Text);
+		}
+
+		private void deleteMenuItem_Click(object sender, EventArgs e)
+		{
+			_biotDoc.deleteSelectedObjects();
+		}
+
+		private void checkForUpdatesMenuItem_Click(object sender, EventArgs e)
+		{
+			Program.checkForUpdates();
 		}
 
 		private void setViewMouseMode(int mode, object sender)

@@ -11,14 +11,6 @@ public class ProbeTests
 	const double MU0 = TestModel.MU0;
 	const string wire = "Wire {\nname {w}\ncurrent 10\npath {start 0 0 -2\ngoto 0 0 2\n}\n}\n";
 
-	static MainWindow shownWindow(string text)
-	{
-		MainWindow window = new MainWindow(TestModel.temporaryFile(text));
-		window.Show();
-		Application.DoEvents();
-		return window;
-	}
-
 	static T plotWindow<T>(MainWindow window) where T : Form
 	{
 		foreach (Form f in window.MdiChildren)
@@ -30,7 +22,7 @@ public class ProbeTests
 	[Fact]
 	public void LinearPlotShowsTheComputedCurvesWithAPointOfInterest()
 	{
-		using (MainWindow window = shownWindow(wire +
+		using (MainWindow window = TestModel.shownWindow(wire +
 			"Linear {\nname {p}\npath {start 2 0 -5 cm\nresolution 1 cm\ngoto 2 0 5 cm\n}\nplot By B vs z\n}\n"))
 		{
 			Linear p = TestModel.find<Linear>(window.biotDoc(), "p");
@@ -69,7 +61,7 @@ public class ProbeTests
 	[Fact]
 	public void PlanarWindowGivesTheFieldBetweenGridNodes()
 	{
-		using (MainWindow window = shownWindow(wire +
+		using (MainWindow window = TestModel.shownWindow(wire +
 			"Planar {\nname {p}\nstart 1 0 -1 cm\nu 4 0 0 cm\nv 0 0 2 cm\ngrid 41 5\nplot B\napartWindow 1\ncontour 0.00001\n}\n"))
 		{
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
@@ -129,7 +121,7 @@ public class ProbeTests
 	public void LevelSurfaceOfBAroundAWireLiesWhereBHasItsValue()
 	{
 		double r0 = 0.03, level = MU0 * 10 / (2 * Math.PI * r0);
-		using (MainWindow window = shownWindow(wire + "Volumetric {\nname {v}\ngrid 31 31 3\nsizeX 10 cm\nsizeY 10 cm\n" +
+		using (MainWindow window = TestModel.shownWindow(wire + "Volumetric {\nname {v}\ngrid 31 31 3\nsizeX 10 cm\nsizeY 10 cm\n" +
 			"sizeZ 1 cm\ndrawGrid 0\ndrawFrame 0\ndrawLevelSet\nplot B\nlevelSetValue " + level.ToString("R") + "\n}\n"))
 		{
 			TestMenu.item(window, "Compute", "Compute").PerformClick();

@@ -29,6 +29,16 @@ static class TestModel
 		return (T)doc.objects().Find(o => o is T && o.name() == name);
 	}
 
+	// a main window on the screen; its update check goes to a port where nothing answers
+	public static MainWindow shownWindow(string text)
+	{
+		System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+		MainWindow window = new MainWindow(temporaryFile(text));
+		window.Show();
+		System.Windows.Forms.Application.DoEvents();
+		return window;
+	}
+
 	public static string temporaryFile(string text)
 	{
 		string file = System.IO.Path.GetTempFileName();
