@@ -35,7 +35,7 @@ public class CommandTests
 			File.Delete(file);
 			Assert.Equal("Recent Files", captionOfTheMessageShownBy(recent.DropDownItems[0].PerformClick));
 			Assert.NotEqual(file, recent.DropDownItems[0].Text);
-			Assert.Equal(1, later.biotDoc().objects().Count);
+			Assert.Single(later.biotDoc().objects());
 		}
 	}
 

@@ -31,7 +31,7 @@ public class MainWindowTests
 			window._documentSaveDelegate = delegate () { asked++; return answer; };
 			TestMenu.item(window, "File", "Close").PerformClick();
 			Assert.Equal(0, asked);
-			Assert.Equal(1, window.biotDoc().objects().Count);
+			Assert.Single(window.biotDoc().objects());
 
 			window.openFile(TestModel.examplePath());
 			TestModel.find<Loop>(window.biotDoc(), "pickup coil").setName("renamed");
@@ -85,6 +85,6 @@ public class MainWindowTests
 		table.tick("coil", true);
 		Assert.True(((ToolStripMenuItem)menu.DropDownItems[2]).Checked);
 		table.removeAll();
-		Assert.Equal(1, menu.DropDownItems.Count);
+		Assert.Single(menu.DropDownItems);
 	}
 }

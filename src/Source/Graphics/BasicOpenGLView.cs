@@ -674,6 +674,7 @@ public class BasicOpenGLView : MouseOpenGLView {
 
 	public void setIsAnimated(bool newIsAnimated) {
 		fAnimate = newIsAnimated;
+		_timer.Enabled = fAnimate;
 		if (!fAnimate)
 			setNeedsDisplay(true);
 	}
@@ -1183,6 +1184,9 @@ public class BasicOpenGLView : MouseOpenGLView {
 		rAccel[1] = -0.005;
 		rAccel[2] = 0.004;
 		time = CFAbsoluteTimeGetCurrent();
+		_timer = new System.Timers.Timer(1000.0 / 30.0);
+		_timer.SynchronizingObject = this;
+		_timer.Elapsed += new ElapsedEventHandler(animationTimer);
 
 		// arbitrarily chosen viewing position
 		worldRotation[0] = 300.0;
