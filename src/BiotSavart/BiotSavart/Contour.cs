@@ -98,7 +98,6 @@ public class Contour
 		Extents e = new Extents();
 		if (_zs == null || _nx < 1 || _ny < 1)
 			return e;
-		e.absorb(XYZ.Make(_xs[0], _ys[0], value(0, 0)));
 		for (int i = 0; i < _nx; i++)
 			for (int j = 0; j < _ny; j++)
 				e.absorb(XYZ.Make(_xs[i], _ys[j], value(i, j)));
