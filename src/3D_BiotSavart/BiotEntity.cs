@@ -296,6 +296,7 @@ namespace BiotSavart
 		{ 
 			float[] clr = new float[4];
 
+			Gl.glDisable(Gl.GL_COLOR_MATERIAL);	// a material that GL_COLOR_MATERIAL tracks is not set (Mesa)
 			clr[0] = (float)(_color.redComponent());
 			clr[1] = (float)(_color.greenComponent());
 			clr[2] = (float)(_color.blueComponent());

@@ -24,12 +24,17 @@ namespace BiotSavart
 		private string _fileName;
 		private bool _changed;
 		private bool _computed, _computing, _recomputeNeeded;
+		private Thread _worker;
+		private Exception _failure;
+		private System.Windows.Forms.Timer _computeTimer = new System.Windows.Forms.Timer();
 		public DocumentChangedDelegate _documentChangedDelegate;
 		public SelectionDisplayDelegate _selectionDisplayDelegate;
 
 		public BiotDoc()
 		{
 			_partialFieldMatrix = new PartialFieldMatrix(this);
+			_computeTimer.Interval = 20;
+			_computeTimer.Tick += new EventHandler(computeTimer_Tick);
 			addObject(new Current());
 			_changed = false;
 		}
@@ -166,47 +171,51 @@ namespace BiotSavart
 			return _objects.FindAll(o => o is Probe).ConvertAll(o => (Probe)o);
 		}
 
-		// Computes every probe in a worker thread, while the window stays live for Stop, then plots them.
+		// Computes every probe in a worker thread and returns: the window stays live for Stop, and the probes are
+		// plotted when it ends. (No loop waits here for the worker: Mono's Application.DoEvents drops menu shortcuts.)
 		public void compute()
 		{
 			if (_computing)
 				return;
 			_computing = true;
 			_recomputeNeeded = false;
-			Exception failure = null;
-			bool aborted;
+			_failure = null;
 			Abort.CanAbort();
-			try
+			_worker = new Thread(delegate ()
 			{
-				Thread worker = new Thread(delegate ()
+				try
 				{
-					try
-					{
-						foreach (Probe p in probes())
-							p.recompute();
-					}
-					catch (Exception e)
-					{
-						failure = e;
-					}
-				});
-				worker.Start();
-				while (!worker.Join(20))
-					Application.DoEvents();
-				aborted = Abort.CheckAbort();
-			}
-			finally
-			{
-				Abort.StopAbort();
-				_computing = false;
-			}
-			if (failure != null)
-				throw new InvalidOperationException("The computation failed: " + failure.Message, failure);
-			if (aborted)
+					foreach (Probe p in probes())
+						p.recompute();
+				}
+				catch (Exception e)
+				{
+					_failure = e;
+				}
+			});
+			_worker.IsBackground = true;
+			_worker.Start();
+			_computeTimer.Start();
+		}
+
+		public bool computing() { return _computing; }
+
+		private void computeTimer_Tick(object sender, EventArgs e)
+		{
+			if (_worker.IsAlive)
 				return;
-			foreach (Probe p in probes())
-				p.recomputeIsComplete();
-			_computed = true;
+			_computeTimer.Stop();
+			bool aborted = Abort.CheckAbort();
+			Abort.StopAbort();
+			_computing = false;
+			if (_failure != null)
+				MessageBox.Show("The computation failed: " + _failure.Message, "BiotSavart");
+			else if (!aborted)
+			{
+				foreach (Probe p in probes())
+					p.recomputeIsComplete();
+				_computed = true;
+			}
 		}
 
 		public void stop()

@@ -219,6 +219,7 @@ namespace BiotSavart
 				this.viewSeparator2, this.zoomToFitMenuItem, this.coaxialMenuItem});
 			this.viewMenu.Name = "viewMenu";
 			this.viewMenu.Text = "&View";
+			this.viewMenu.DropDownOpening += new System.EventHandler(this.viewMenu_DropDownOpening);
 			this.selectMenuItem.Name = "selectMenuItem";
 			this.selectMenuItem.Text = "Select";
 			this.selectMenuItem.Click += new System.EventHandler(this.selectMenuItem_Click);
@@ -631,23 +632,21 @@ namespace BiotSavart
 			view.zoomToFit(sender);
 		}
 
+		// an orientation or a rotation of the view turns coaxial drawing off
+		private void viewMenu_DropDownOpening(object sender, EventArgs e)
+		{
+			coaxialMenuItem.Checked = view.model()._drawingModeIsCoaxial;
+		}
+
 		private void coaxialMenuItem_Click(object sender, EventArgs e)
 		{
 			view.toggleDrawingMode(sender);
-			coaxialMenuItem.Checked = view.model()._drawingModeIsCoaxial;
 			view.setNeedsDisplay(true);
 		}
 
 		private void computeMenuItem_Click(object sender, EventArgs e)
 		{
-			try
-			{
-				_biotDoc.compute();
-			}
-			catch (Exception failure)
-			{
-				MessageBox.Show(failure.Message, "BiotSavart");
-			}
+			_biotDoc.compute();
 		}
 
 		private void stopMenuItem_Click(object sender, EventArgs e)

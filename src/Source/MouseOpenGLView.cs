@@ -161,6 +161,10 @@ public class MouseOpenGLView : Tao.Platform.Windows.SimpleOpenGlControl
             rightMouseUp(theEvent); return;
         }
 
+        if (theEvent.Button == MouseButtons.Middle) {
+            otherMouseUp(theEvent); return;
+        }
+
         if (_mouseMode == rightMouseMode()) {
             rightMouseUp(theEvent); return;
         }
@@ -181,6 +185,10 @@ public class MouseOpenGLView : Tao.Platform.Windows.SimpleOpenGlControl
 
         if (theEvent.Button == MouseButtons.Right) {
             rightMouseDragged(theEvent); return;
+        }
+
+        if (theEvent.Button == MouseButtons.Middle) {
+            otherMouseDragged(theEvent); return;
         }
 
         if (_mouseMode == rightMouseMode()) {

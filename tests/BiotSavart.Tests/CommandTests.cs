@@ -80,6 +80,7 @@ public class CommandTests
 		{
 			Linear axis = TestModel.find<Linear>(window.biotDoc(), "axis");
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			TestModel.computed(window.biotDoc());
 			string file = Path.GetTempFileName();
 			window.exportResults(axis, file);
 			string[] lines = File.ReadAllLines(file);

@@ -27,7 +27,7 @@ public class DocumentTests
 	{
 		BiotDoc doc = TestModel.document("Loop {\nname {l}\ncurrent 3\nloop 5 cm 0\n}\n" +
 			"Linear {\nname {p}\npath {start 0 0 -10 cm\nresolution 1 cm\ngoto 0 0 10 cm\n}\nplot Bz vs z\n}\n");
-		doc.compute();
+		TestModel.compute(doc);
 		Linear p = TestModel.find<Linear>(doc, "p");
 		for (int i = 0; i < p.numberOfPoints(); i++)
 		{
@@ -42,7 +42,7 @@ public class DocumentTests
 	{
 		BiotDoc doc = TestModel.document("Solenoid {\nname {s}\ninnerRadius 10 cm\nouterRadius 10.2 cm\nlength 2 m\nresolution 5 mm\nwinding 1000\ncurrent 2\n}\n" +
 			"Linear {\nname {p}\npath {start 0 0 0\ngoto 0 0 1 cm\n}\n}\n");
-		doc.compute();
+		TestModel.compute(doc);
 		double n = 1000 / 2.0, I = 2, L = 2, R = 0.101;
 		Assert.Equal(1.0, TestModel.find<Linear>(doc, "p").Bz()[0] / (MU0 * n * I * L / Math.Sqrt(L * L + 4 * R * R)), 4);
 	}
@@ -52,7 +52,7 @@ public class DocumentTests
 	{
 		BiotDoc doc = TestModel.document("Wire {\nname {w}\ncurrent 5\npath {start 0 0 -100\ngoto 0 0 100\n}\n}\n" +
 			"Linear {\nname {p}\npath {start 1 cm 0 0\ngoto 3 cm 0 0\n}\n}\n");
-		doc.compute();
+		TestModel.compute(doc);
 		Linear p = TestModel.find<Linear>(doc, "p");
 		for (int i = 0; i < p.numberOfPoints(); i++)
 		{
@@ -72,7 +72,7 @@ public class DocumentTests
 			"eulerPhi 30\neulerTheta 90\n}\n" +
 			string.Format(System.Globalization.CultureInfo.CurrentCulture, "Linear {{\nname {{p}}\npath {{start {0} {1} {2}\ngoto {3} {4} {5}\n}}\n}}\n",
 				centre.x, centre.y, centre.z, centre.x + d * axis.x, centre.y + d * axis.y, centre.z + d * axis.z));
-		doc.compute();
+		TestModel.compute(doc);
 		Linear p = TestModel.find<Linear>(doc, "p");
 		double[] along = { MU0 / (2 * a), MU0 * a * a / (2 * Math.Pow(a * a + d * d, 1.5)) };
 		for (int i = 0; i < 2; i++)
@@ -100,7 +100,7 @@ public class DocumentTests
 	{
 		BiotDoc doc = TestModel.document("Current {\nbiasFieldX 0.001\nbiasFieldZ -0.002\n}\n" +
 			"Linear {\nname {p}\npath {start 0 0 0\ngoto 1 0 0\n}\n}\n");
-		doc.compute();
+		TestModel.compute(doc);
 		Linear p = TestModel.find<Linear>(doc, "p");
 		Assert.Equal(0.001, p.Bx()[1], 15);
 		Assert.Equal(-0.002, p.Bz()[1], 15);

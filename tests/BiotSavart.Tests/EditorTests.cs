@@ -24,7 +24,7 @@ public class EditorTests
 		BiotDoc doc = TestModel.document("Current {\nsupply main 2\n}\nLoop {\nname {l}\ncurrentSupply main\nloop 5 cm 0\n}\n" +
 			"Linear {\nname {axis}\npath {start 0 0 0\ngoto 0 0 1 cm\n}\n}\n");
 		Linear axis = TestModel.find<Linear>(doc, "axis");
-		doc.compute();
+		TestModel.compute(doc);
 		double before = axis.Bz()[0];
 		CurrentForm form = TestForm.edit<CurrentForm>(doc.currentSupplyManager());
 		DataTable supplies = (DataTable)form.dataGridView1.DataSource;
@@ -35,7 +35,7 @@ public class EditorTests
 		Assert.Equal(3.0, doc.currentSupplyManager().currentForName("main"));
 		Assert.Contains("supply main 3\n", doc.text());
 		Assert.Contains("biasFieldZ 0.001\n", doc.text());
-		doc.compute();
+		TestModel.compute(doc);
 		Assert.Equal(before * 1.5 + 0.001, axis.Bz()[0], 12);
 	}
 

@@ -55,6 +55,7 @@ public class MainWindowTests
 		{
 			Linear axis = TestModel.find<Linear>(window.biotDoc(), "axis");
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			TestModel.computed(window.biotDoc());
 			double centre = axis.Bz()[40];
 			Assert.True(centre > 1e-3);
 
@@ -63,7 +64,43 @@ public class MainWindowTests
 			main.setCurrentScale(2);
 			main.endChange();
 			window.biotDoc().recomputeIfNeeded();
+			TestModel.computed(window.biotDoc());
 			Assert.True(axis.Bz()[40] > 1.9 * centre);
+		}
+	}
+
+	[Fact]
+	public void LongComputeLeavesTheWindowLiveAndStops()
+	{
+		using (MainWindow window = TestModel.shownWindow("Solenoid {\ninnerRadius 10 cm\nouterRadius 12 cm\nlength 50 cm\nresolution 5 mm\n}\n" +
+			"Linear {\nname {p}\npath {start 1 0 0 cm\ngoto 3 0 0 cm\n}\n}\nVolumetric {\nname {v}\ngrid 30 30 30\n}\n"))
+		{
+			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			Assert.True(window.biotDoc().computing());
+			TestMenu.item(window, "Compute", "Stop").PerformClick();
+			TestModel.computed(window.biotDoc());
+			Assert.Empty(window.MdiChildren);
+		}
+	}
+
+	// A pressed after the view has stood still for longer than the animation timer's pause limit (10 s)
+	[Fact]
+	public void AnimationStartsAfterTheViewHasStoodStill()
+	{
+		using (MainWindow window = TestModel.shownWindow(System.IO.File.ReadAllText(TestModel.examplePath())))
+		{
+			BasicOpenGLView view = window.openGLView();
+			System.Reflection.FieldInfo time = typeof(BasicOpenGLView).GetField("time",
+				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			time.SetValue(view, (double)time.GetValue(view) - 11);
+			string still = System.IO.Path.GetTempFileName(), animated = System.IO.Path.GetTempFileName();
+			window.savePicture(still);
+			view.keyDown(new KeyEventArgs(Keys.A));
+			System.DateTime end = System.DateTime.Now.AddSeconds(1);
+			while (System.DateTime.Now < end)
+				Application.DoEvents();
+			window.savePicture(animated);
+			Assert.NotEqual(System.IO.File.ReadAllBytes(still), System.IO.File.ReadAllBytes(animated));
 		}
 	}
 

@@ -27,6 +27,7 @@ public class ProbeTests
 		{
 			Linear p = TestModel.find<Linear>(window.biotDoc(), "p");
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			TestModel.computed(window.biotDoc());
 			LinearPlotFormPOI plot = plotWindow<LinearPlotFormPOI>(window);
 			Assert.Equal("[p]", plot.Text);
 			plot.view.Refresh();
@@ -65,6 +66,7 @@ public class ProbeTests
 			"Planar {\nname {p}\nstart 1 0 -1 cm\nu 4 0 0 cm\nv 0 0 2 cm\ngrid 41 5\nplot B\napartWindow 1\ncontour 0.00001\n}\n"))
 		{
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			TestModel.computed(window.biotDoc());
 			PlanarPlotForm plot = plotWindow<PlanarPlotForm>(window);
 			Assert.Equal("[p]", plot.Text);
 			plot.view.Refresh();
@@ -125,6 +127,7 @@ public class ProbeTests
 			"sizeZ 1 cm\ndrawGrid 0\ndrawFrame 0\ndrawLevelSet\nplot B\nlevelSetValue " + level.ToString("R") + "\n}\n"))
 		{
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			TestModel.computed(window.biotDoc());
 			List<XYZ> vertices = drawnPolygonVertices(window, TestModel.find<Volumetric>(window.biotDoc(), "v"), 0.1);
 			Assert.True(vertices.Count > 100);
 			foreach (XYZ v in vertices)
@@ -136,7 +139,7 @@ public class ProbeTests
 	public void FieldLineAroundAWireKeepsItsDistance()
 	{
 		BiotDoc doc = TestModel.document(wire + "Tracer {\nname {t}\npositionX 2 cm\nstepSize 0.002\npathLength 0.1\n}\n");
-		doc.compute();
+		TestModel.compute(doc);
 		string[] lines = TestModel.find<Tracer>(doc, "t").extraResults().Split('\n');
 		Assert.Equal("trajectory for field line 0", lines[1]);
 		int points = 0;
@@ -156,7 +159,7 @@ public class ProbeTests
 		BiotDoc doc = TestModel.document("Loop {\nname {l}\nloop 5 cm 0\n}\n" +
 			"Linear {\nname {p}\npath {start 0 0 1 cm\ngoto 0 0 3 cm\n}\nplot f\nscript {f = Bz * 2}\n}\n");
 		Linear p = TestModel.find<Linear>(doc, "p");
-		doc.compute();
+		TestModel.compute(doc);
 		double[] Ax, Ay, Az, A, Bx, By, Bz, B, f;
 		p.getResults(out Ax, out Ay, out Az, out A, out Bx, out By, out Bz, out B, out f);
 		Assert.Equal(2 * Bz[0], f[0], 15);

@@ -24,6 +24,19 @@ static class TestModel
 		return doc;
 	}
 
+	// the document's compute, waited for with the window live until it has plotted its probes
+	public static void compute(BiotDoc doc)
+	{
+		doc.compute();
+		computed(doc);
+	}
+
+	public static void computed(BiotDoc doc)
+	{
+		while (doc.computing())
+			System.Windows.Forms.Application.DoEvents();
+	}
+
 	public static T find<T>(BiotDoc doc, string name) where T : BiotObject
 	{
 		return (T)doc.objects().Find(o => o is T && o.name() == name);

@@ -674,6 +674,7 @@ public class BasicOpenGLView : MouseOpenGLView {
 
 	public void setIsAnimated(bool newIsAnimated) {
 		fAnimate = newIsAnimated;
+		time = CFAbsoluteTimeGetCurrent();	// the timer runs only while animating: its first tick is no pause
 		_timer.Enabled = fAnimate;
 		if (!fAnimate)
 			setNeedsDisplay(true);
@@ -849,6 +850,12 @@ public class BasicOpenGLView : MouseOpenGLView {
 	public GraphicsModel model()
 	{
 		return _model;
+	}
+
+	// Mono takes a letter typed in the view for a menu mnemonic (F opens File): the view's keys are its own
+	protected override bool IsInputChar(char charCode)
+	{
+		return true;
 	}
 
 	public void keyDown(KeyEventArgs theEvent)
