@@ -149,6 +149,7 @@ namespace BiotSavart {
             // textBoxNotes
             // 
             this.textBoxNotes.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxNotes.AcceptsReturn = true;
             this.textBoxNotes.Multiline = true;
             this.textBoxNotes.Name = "textBoxNotes";
             this.textBoxNotes.ScrollBars = System.Windows.Forms.ScrollBars.Both;

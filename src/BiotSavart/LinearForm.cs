@@ -130,6 +130,7 @@ namespace BiotSavart {
             // textBoxPath
             // 
             this.textBoxPath.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxPath.AcceptsReturn = true;
             this.textBoxPath.Multiline = true;
             this.textBoxPath.Name = "textBoxPath";
             this.textBoxPath.ScrollBars = System.Windows.Forms.ScrollBars.Both;
@@ -307,6 +308,7 @@ namespace BiotSavart {
             // textBoxMacro
             // 
             this.textBoxMacro.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxMacro.AcceptsReturn = true;
             this.textBoxMacro.Multiline = true;
             this.textBoxMacro.Name = "textBoxMacro";
             this.textBoxMacro.ScrollBars = System.Windows.Forms.ScrollBars.Both;
@@ -468,6 +470,7 @@ namespace BiotSavart {
             // textBoxNotes
             // 
             this.textBoxNotes.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxNotes.AcceptsReturn = true;
             this.textBoxNotes.Multiline = true;
             this.textBoxNotes.Name = "textBoxNotes";
             this.textBoxNotes.ScrollBars = System.Windows.Forms.ScrollBars.Both;
@@ -585,6 +588,7 @@ namespace BiotSavart {
                 wXMax.Text = range["xMax"].ToString();
                 wYMin.Text = range["yMin"].ToString();
                 wYMax.Text = range["yMax"].ToString();
+                _editor.doImmediateParameterChange();   // the range, with the boxes unticked
             }
         }
     }

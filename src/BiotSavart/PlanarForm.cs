@@ -404,6 +404,7 @@ namespace BiotSavart {
             // textBoxMacro
             // 
             this.textBoxMacro.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxMacro.AcceptsReturn = true;
             this.textBoxMacro.Multiline = true;
             this.textBoxMacro.Name = "textBoxMacro";
             this.textBoxMacro.ScrollBars = System.Windows.Forms.ScrollBars.Both;
@@ -598,6 +599,7 @@ namespace BiotSavart {
             // textBoxNotes
             // 
             this.textBoxNotes.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxNotes.AcceptsReturn = true;
             this.textBoxNotes.Multiline = true;
             this.textBoxNotes.Name = "textBoxNotes";
             this.textBoxNotes.ScrollBars = System.Windows.Forms.ScrollBars.Both;

@@ -127,6 +127,7 @@ namespace BiotSavart {
             // textBoxForPath
             // 
             this.textBoxForPath.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxForPath.AcceptsReturn = true;
             this.textBoxForPath.Multiline = true;
             this.textBoxForPath.Name = "textBoxForPath";
             this.textBoxForPath.ScrollBars = System.Windows.Forms.ScrollBars.Both;
@@ -450,6 +451,7 @@ namespace BiotSavart {
             // textBoxNotes
             // 
             this.textBoxNotes.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxNotes.AcceptsReturn = true;
             this.textBoxNotes.Multiline = true;
             this.textBoxNotes.Name = "textBoxNotes";
             this.textBoxNotes.ScrollBars = System.Windows.Forms.ScrollBars.Both;

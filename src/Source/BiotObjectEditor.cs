@@ -52,6 +52,23 @@ namespace BiotSavart.Editor
 			_biotObject.setSelected(selected());
 		}
 
+		// the table of a grid as the grid shows it: under Mono, a row typed from the keyboard (Tab, Return) stays
+		// pending in the grid's binding or leaves a blank row in its table, so the rows are read from the grid
+		protected static System.Data.DataTable shownTable(DataGridView grid)
+		{
+			grid.EndEdit();
+			System.Data.DataTable table = ((System.Data.DataTable)grid.DataSource).Clone();
+			foreach (DataGridViewRow row in grid.Rows)
+			{
+				if (row.IsNewRow)
+					continue;
+				System.Data.DataRow shown = table.Rows.Add();
+				foreach (DataGridViewCell cell in row.Cells)
+					shown[cell.OwningColumn.DataPropertyName] = cell.Value ?? DBNull.Value;
+			}
+			return table;
+		}
+
 		public void save()
 		{
 			_biotObject.startChange();

@@ -40,7 +40,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void LoopFormAddsALoop()
+	public void LoopFormAddsAndRemovesLoops()
 	{
 		BiotDoc doc = example();
 		Loop loop = TestModel.find<Loop>(doc, "pickup coil");
@@ -56,6 +56,13 @@ public class EditorTests
 		Assert.Equal(3, loop.loopInfoidArray().Count);
 		Assert.Contains("{{7 cm} {2 cm} {5}}", doc.text());
 		Assert.Contains("comment {three turns\nnow}", doc.text());
+
+		form.dataGridView1.Rows[0].Selected = true;
+		TestForm.click(form, "-");
+		apply(form);
+		Assert.Equal(2, loop.loopInfoidArray().Count);
+		Assert.DoesNotContain("{{5 cm} {0 cm} {10}}", doc.text());
+		Assert.Contains("{{7 cm} {2 cm} {5}}", doc.text());
 	}
 
 	[Fact]

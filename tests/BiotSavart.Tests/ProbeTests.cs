@@ -45,13 +45,20 @@ public class ProbeTests
 			Assert.True(poi.EndsWith(p.By()[i].ToString("E")) || poi.EndsWith(p.B()[i].ToString("E")));
 			Assert.Equal(MU0 * 10 / (2 * Math.PI * 0.02), p.B()[i], 7);
 
-			// the probe's graphics range: its editor takes the plot's range
+			// the probe's graphics range: its editor takes the plot's range, and the plot keeps it, also after Cancel
 			plot.view.setMouseMode(ZoomView.kMouseModeZoom);
 			ToolStrip tools = (ToolStrip)plot.Controls.Find("toolStrip1", true)[0];
+			double shownMax = (double)plot.view.feedbackDictionary()["yMax"];
 			tools.Items["bGraphicsRange"].PerformClick();
 			LinearForm form = (LinearForm)p.editor().form();
 			Assert.False(form.cbXAutoScale.Checked);
 			Assert.Equal(plot.view.feedbackDictionary()["xMax"].ToString(), form.wXMax.Text);
+			TestForm.click(form, "Cancel");
+			plot.view.Refresh();
+			Application.DoEvents();
+			Assert.Equal(shownMax, (double)plot.view.feedbackDictionary()["yMax"], 12);
+			Assert.Equal(shownMax, p.getYMax(), 12);
+			p.edit();
 
 			// sync: the probe is selected in the 3-D view
 			tools.Items["bSync"].PerformClick();

@@ -1166,7 +1166,7 @@ namespace BiotSavart {
             for (int i=0; i<x; i++) {
                 if (dataGridView1.SelectedRows.Count > 0
                     && dataGridView1.SelectedRows[0].Index != dataGridView1.Rows.Count - 1)
-                    dataGridView1.Rows.RemoveAt(dataGridView1.SelectedRows[0].Index);
+                    ((System.Data.DataTable)dataGridView1.DataSource).Rows.RemoveAt(dataGridView1.SelectedRows[0].Index);
             }
         }
 

@@ -331,7 +331,7 @@ namespace BiotSavart.Editor
 		}
 		public DataTable loopData()
 		{
-			return (DataTable)_form.dataGridView1.DataSource;
+			return shownTable(_form.dataGridView1);
 		}
 		public void loopData(System.Data.DataTable newValue)
 		{

@@ -99,7 +99,15 @@ namespace BiotSavart.Editor {
             _linear.updatePlotArrayUsingArray(includeArrayForDataTable(plotData()));
             _linear.setVersus(versus());
             _linear.setXAuto(xAuto());
+            if (!xAuto()) {
+                _linear.setXMin(xMin());
+                _linear.setXMax(xMax());
+            }
             _linear.setYAuto(yAuto());
+            if (!yAuto()) {
+                _linear.setYMin(yMin());
+                _linear.setYMax(yMax());
+            }
         }
 
         public override void updateDynamicQuantities() {

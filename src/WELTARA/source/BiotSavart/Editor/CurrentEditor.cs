@@ -79,6 +79,8 @@ namespace BiotSavart.Editor
 
             foreach (DataRow row in dataTable.Rows)
             {
+                if (!(row["name"] is string))    // a blank row
+                    continue;
                 CurrentSupply cs = new CurrentSupply();
                 cs.setName((string)row["name"]);
                 try
@@ -178,7 +180,7 @@ namespace BiotSavart.Editor
         // dataTable
         public DataTable dataTable()
         {
-            return (DataTable)(_form.dataGridView1.DataSource);
+            return shownTable(_form.dataGridView1);
         }
 
         // dataTable
