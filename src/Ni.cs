@@ -1024,7 +1024,7 @@ namespace BiotSavart
 				k++;
 			}
 
-			q = p.Substring(0, k);
+			q = p.Substring(1, k - 2);
 
 			return k;
 		}
@@ -1396,7 +1396,7 @@ namespace BiotSavart
 									if (j > leftArg.n - 1)
 										j = leftArg.n - 1;
 
-									if (leftArg.type != EntityType.Real)
+									if (leftArg.type == EntityType.Real)
 									{
 										q = leftArg.p;
 										r.p[i] = q[j];
@@ -1423,7 +1423,7 @@ namespace BiotSavart
 									if (j > leftArg.n - 1)
 										j = leftArg.n - 1;
 
-									if (leftArg.type != EntityType.Real)
+									if (leftArg.type == EntityType.Real)
 									{
 										r.indirectionOffset[i] = j;
 									}

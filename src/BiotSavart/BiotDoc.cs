@@ -88,6 +88,7 @@ namespace BiotSavart
 
 		public void removeObject(BiotObject o)
 		{
+			o.setSelected(false);	// the selection shown is the one that remains
 			o.closeEditor();
 			_objects.Remove(o);
 			if (o is Conductor)
@@ -163,7 +164,9 @@ namespace BiotSavart
 		{
 			File.WriteAllText(fileName, text());
 			_fileName = fileName;
-			setChanged(false);
+			_changed = false;
+			if (_documentChangedDelegate != null)
+				_documentChangedDelegate();	// also when only the file's name has changed (Save As)
 		}
 
 		public List<Probe> probes()

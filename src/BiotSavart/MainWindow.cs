@@ -520,6 +520,11 @@ namespace BiotSavart
 				MessageBox.Show("Select the probe whose results to export.", "Export Results");
 				return;
 			}
+			if (!probe.hasResults())
+			{
+				MessageBox.Show("The probe " + probe.name() + " has no results yet: compute first.", "Export Results");
+				return;
+			}
 			SaveFileDialog dialog = new SaveFileDialog();
 			dialog.FileName = probe.name() + ".txt";
 			if (dialog.ShowDialog(this) == DialogResult.OK)

@@ -70,6 +70,7 @@ public class CommandTests
 			Assert.DoesNotContain("pickup coil", doc.text());
 			Assert.True(editor.IsDisposed);
 			Assert.NotNull(TestModel.find<Solenoid>(doc, "main"));
+			Assert.Equal("No selection", ((StatusStrip)window.Controls.Find("statusStrip1", true)[0]).Items[0].Text);
 		}
 	}
 
@@ -79,6 +80,8 @@ public class CommandTests
 		using (MainWindow window = new MainWindow(TestModel.examplePath()))
 		{
 			Linear axis = TestModel.find<Linear>(window.biotDoc(), "axis");
+			axis.setSelected(true);		// before a compute, there is nothing to export
+			Assert.Equal("Export Results", captionOfTheMessageShownBy(TestMenu.item(window, "File", "Export Results...").PerformClick));
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
 			TestModel.computed(window.biotDoc());
 			string file = Path.GetTempFileName();

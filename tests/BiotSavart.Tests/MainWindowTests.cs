@@ -49,6 +49,18 @@ public class MainWindowTests
 	}
 
 	[Fact]
+	public void TitleNamesTheFileTheDocumentIsSavedTo()
+	{
+		using (MainWindow window = new MainWindow(TestModel.examplePath()))
+		{
+			Assert.Equal("BiotSavart - coils.txt", window.Text);
+			string copy = System.IO.Path.GetTempFileName();
+			window.biotDoc().writeFile(copy);
+			Assert.Equal("BiotSavart - " + System.IO.Path.GetFileName(copy), window.Text);
+		}
+	}
+
+	[Fact]
 	public void ComputeFillsTheProbesAndAChangeRecomputesThem()
 	{
 		using (MainWindow window = new MainWindow(TestModel.examplePath()))

@@ -179,4 +179,24 @@ public class ProbeTests
 		Assert.NotEqual(0.0, p.dBzdz()[1]);
 		Assert.All(f, v => Assert.Equal(0.0, v));
 	}
+
+	[Fact]
+	public void MacroSubscriptsPickPointsOfAQuantity()
+	{
+		BiotDoc doc = TestModel.document("Linear {\nname {p}\npath {start 0 0 100\nresolution 1\ngoto 0 0 119\n}\nplot f\n}\n");
+		Linear p = TestModel.find<Linear>(doc, "p");
+		TestModel.compute(doc);
+		string[] macros = { "f = z[9]", "f = z[0 9 19]", "f = (z*2)[9]" };
+		double[][] expected = { new double[] { 109 }, new double[] { 100, 109, 119 }, new double[] { 218 } };
+		for (int m = 0; m < macros.Length; m++)
+		{
+			p.setMacro(macros[m]);
+			p.doPlotAction(this);
+			double[] Ax, Ay, Az, A, Bx, By, Bz, B, f;
+			p.getResults(out Ax, out Ay, out Az, out A, out Bx, out By, out Bz, out B, out f);
+			Assert.Equal(20, f.Length);
+			for (int i = 0; i < f.Length; i++)
+				Assert.Equal(expected[m][i % expected[m].Length], f[i], 12);
+		}
+	}
 }

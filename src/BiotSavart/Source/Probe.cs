@@ -371,6 +371,12 @@ namespace BiotSavart
 		}
 
 		// -- Method --
+		public bool hasResults()
+		{
+			return _B != null;
+		}
+
+		// -- Method --
 		public void freeArrays()
 		{
 			_Ax = null;
