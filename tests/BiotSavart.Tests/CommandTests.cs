@@ -77,11 +77,18 @@ public class CommandTests
 	[Fact]
 	public void ExportOfALinearWritesALineAPointWithItsField()
 	{
-		using (MainWindow window = new MainWindow(TestModel.examplePath()))
+		using (MainWindow window = new MainWindow(TestModel.temporaryFile(File.ReadAllText(TestModel.examplePath()) +
+			"Volumetric {\nname {box}\n}\nPlanar {\nname {plane}\n}\n")))
 		{
 			Linear axis = TestModel.find<Linear>(window.biotDoc(), "axis");
-			axis.setSelected(true);		// before a compute, there is nothing to export
-			Assert.Equal("Export Results", captionOfTheMessageShownBy(TestMenu.item(window, "File", "Export Results...").PerformClick));
+			// before a compute, no probe has results to export, though a Volumetric and a Planar of B hold arrays
+			foreach (string name in new string[] { "box", "plane", "axis" })
+			{
+				window.biotDoc().objects().Find(o => o.name() == name).setSelected(true);
+				Assert.Equal("Export Results", captionOfTheMessageShownBy(TestMenu.item(window, "File", "Export Results...").PerformClick));
+				window.biotDoc().objects().Find(o => o.name() == name).setSelected(false);
+			}
+			axis.setSelected(true);
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
 			TestModel.computed(window.biotDoc());
 			string file = Path.GetTempFileName();

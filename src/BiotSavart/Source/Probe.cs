@@ -373,7 +373,7 @@ namespace BiotSavart
 		// -- Method --
 		public bool hasResults()
 		{
-			return _B != null;
+			return _goodResult;
 		}
 
 		// -- Method --
