@@ -8,6 +8,7 @@ namespace BiotSavart {
         private IContainer components = null;
         private TabPage tab1;
         public DataGridView dataGridView1;
+        private Button bAdd;
         private TabPage tab2;
         private Label label1;
         public TextBox wBiasFieldX;
@@ -37,6 +38,7 @@ namespace BiotSavart {
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tab1 = new System.Windows.Forms.TabPage();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
+            this.bAdd = new System.Windows.Forms.Button();
             this.tab2 = new System.Windows.Forms.TabPage();
             this.label1 = new System.Windows.Forms.Label();
             this.wBiasFieldX = new System.Windows.Forms.TextBox();
@@ -69,16 +71,28 @@ namespace BiotSavart {
             // 
             // dataGridView1
             // 
+            this.dataGridView1.AllowUserToAddRows = false;    // rows come from "+", as on the Loop form: see there
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dataGridView1.Location = new System.Drawing.Point(0, 3);
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.RowHeadersWidth = 20;
+            this.dataGridView1.Size = new System.Drawing.Size(304, 190);
             this.dataGridView1.TabIndex = 1;
+            // 
+            // bAdd
+            // 
+            this.bAdd.Location = new System.Drawing.Point(1, 196);
+            this.bAdd.Name = "bAdd";
+            this.bAdd.Size = new System.Drawing.Size(22, 23);
+            this.bAdd.Text = "+";
+            this.bAdd.UseVisualStyleBackColor = true;
+            this.bAdd.Click += new System.EventHandler(this.bAdd_Click);
             // 
             // tab1
             // 
             this.tab1.Controls.AddRange(new System.Windows.Forms.Control[] {
-                this.dataGridView1});
+                this.dataGridView1,
+                this.bAdd});
             this.tab1.Location = new System.Drawing.Point(4, 22);
             this.tab1.Name = "tab1";
             this.tab1.Padding = new System.Windows.Forms.Padding(3);
@@ -240,6 +254,10 @@ namespace BiotSavart {
 
         public override Editor.BiotObjectEditor editor() {
             return _editor;
+        }
+
+        private void bAdd_Click(object sender, EventArgs e) {
+            ((System.Data.DataTable)dataGridView1.DataSource).Rows.Add();
         }
 
         public CurrentForm() {

@@ -31,9 +31,12 @@ public class EditorTests
 		Assert.Equal("main", supplies.Rows[0]["name"]);
 		supplies.Rows[0]["current"] = "3";
 		form.wBiasFieldZ.Text = "0.001";
+		TestForm.click(form, "+");		// the way to add a supply: the grid offers no empty row
+		supplies.Rows[1]["name"] = "trim";
+		supplies.Rows[1]["current"] = "0.5";
 		apply(form);
 		Assert.Equal(3.0, doc.currentSupplyManager().currentForName("main"));
-		Assert.Contains("supply main 3\n", doc.text());
+		Assert.Contains("supply main 3\nsupply trim 0.5\n", doc.text());
 		Assert.Contains("biasFieldZ 0.001\n", doc.text());
 		TestModel.compute(doc);
 		Assert.Equal(before * 1.5 + 0.001, axis.Bz()[0], 12);
@@ -57,12 +60,15 @@ public class EditorTests
 		Assert.Contains("{{7 cm} {2 cm} {5}}", doc.text());
 		Assert.Contains("comment {three turns\nnow}", doc.text());
 
+		// "-" removes every selected row, the last one too
+		form.dataGridView1.Rows[2].Selected = true;
 		form.dataGridView1.Rows[0].Selected = true;
 		TestForm.click(form, "-");
 		apply(form);
-		Assert.Equal(2, loop.loopInfoidArray().Count);
+		Assert.Single(loop.loopInfoidArray());
+		Assert.Contains("{{5 cm} {1 cm} {10}}", doc.text());
 		Assert.DoesNotContain("{{5 cm} {0 cm} {10}}", doc.text());
-		Assert.Contains("{{7 cm} {2 cm} {5}}", doc.text());
+		Assert.DoesNotContain("{{7 cm} {2 cm} {5}}", doc.text());
 	}
 
 	[Fact]

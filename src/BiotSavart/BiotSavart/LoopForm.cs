@@ -269,6 +269,7 @@ namespace BiotSavart {
             // 
             // dataGridView1
             // 
+            this.dataGridView1.AllowUserToAddRows = false;    // rows come from "+": Mono's grid ends the program when it commits a row typed into its empty row
             this.dataGridView1.AllowUserToResizeColumns = false;
             this.dataGridView1.AllowUserToResizeRows = false;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
@@ -1163,10 +1164,10 @@ namespace BiotSavart {
 
         private void bRemove_Click(object sender, EventArgs e) {
             int x = dataGridView1.SelectedRows.Count;
+            DataGridViewRow[] selected = new DataGridViewRow[x];    // Mono's grid empties its selection at the first removal
+            dataGridView1.SelectedRows.CopyTo(selected, 0);
             for (int i=0; i<x; i++) {
-                if (dataGridView1.SelectedRows.Count > 0
-                    && dataGridView1.SelectedRows[0].Index != dataGridView1.Rows.Count - 1)
-                    ((System.Data.DataTable)dataGridView1.DataSource).Rows.RemoveAt(dataGridView1.SelectedRows[0].Index);
+                ((System.Data.DataTable)dataGridView1.DataSource).Rows.Remove(((System.Data.DataRowView)selected[i].DataBoundItem).Row);
             }
         }
 
