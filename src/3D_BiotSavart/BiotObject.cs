@@ -129,6 +129,8 @@ namespace BiotSavart
 
 		public virtual void startChange()
 		{
+			if (_biotDoc != null)
+				_biotDoc.waitForCompute();	// an editor's change waits for the compute that reads this object
 		}
 
 		public virtual void endChange()

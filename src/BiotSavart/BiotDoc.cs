@@ -66,6 +66,7 @@ namespace BiotSavart
 		// a new Current takes the place of the document's one Current
 		public void addObject(BiotObject o)
 		{
+			waitForCompute();
 			if (o is Current)
 			{
 				if (_current != null)
@@ -88,6 +89,7 @@ namespace BiotSavart
 
 		public void removeObject(BiotObject o)
 		{
+			waitForCompute();
 			o.setSelected(false);	// the selection shown is the one that remains
 			o.closeEditor();
 			_objects.Remove(o);
@@ -202,6 +204,16 @@ namespace BiotSavart
 		}
 
 		public bool computing() { return _computing; }
+
+		// A command from the window that touches the conductors or the fields first waits here for a running
+		// compute to end, which then plots its probes (nothing when it was stopped). Never called by the worker.
+		public void waitForCompute()
+		{
+			if (!_computing)
+				return;
+			_worker.Join();
+			computeTimer_Tick(null, null);
+		}
 
 		private void computeTimer_Tick(object sender, EventArgs e)
 		{

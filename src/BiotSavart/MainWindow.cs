@@ -385,6 +385,8 @@ namespace BiotSavart
 				if (answer == DialogResult.Cancel || (answer == DialogResult.Yes && !save()))
 					return false;
 			}
+			_biotDoc.stop();	// the document's compute ends with it: nothing of it is plotted
+			_biotDoc.waitForCompute();
 			foreach (BiotObject o in _biotDoc.objects())
 				o.closeEditor();
 			return true;

@@ -95,6 +95,39 @@ public class MainWindowTests
 		}
 	}
 
+	const string computeOfASecond = "Solenoid {\ninnerRadius 10 cm\nouterRadius 12 cm\nlength 50 cm\nresolution 5 mm\n}\n" +
+		"Linear {\nname {p}\npath {start 1 0 0 cm\ngoto 3 0 0 cm\n}\n}\nVolumetric {\nname {v}\ngrid 12 12 12\n}\n" +
+		"Loop {\nname {l}\nwireDiameter 1 mm\nloop 5 cm 0\n}\n";
+
+	// a command given while a compute runs waits for it: the compute still plots, and the command's result is the same
+	[Fact]
+	public void LinkedFluxDuringAComputeWaitsForIt()
+	{
+		using (MainWindow window = TestModel.shownWindow(computeOfASecond))
+		{
+			Loop loop = TestModel.find<Loop>(window.biotDoc(), "l");
+			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			Assert.True(window.biotDoc().computing());
+			double during = loop.findLinkedFlux();
+			Assert.False(window.biotDoc().computing());
+			Assert.NotEmpty(window.MdiChildren);
+			Assert.Equal(loop.findLinkedFlux(), during);
+		}
+	}
+
+	[Fact]
+	public void NewDocumentStopsTheComputeOfTheDocumentThatCloses()
+	{
+		using (MainWindow window = TestModel.shownWindow(computeOfASecond))
+		{
+			BiotDoc closed = window.biotDoc();
+			TestMenu.item(window, "Compute", "Compute").PerformClick();
+			TestMenu.item(window, "File", "New").PerformClick();
+			Assert.False(closed.computing());
+			Assert.Empty(window.MdiChildren);
+		}
+	}
+
 	// A pressed after the view has stood still for longer than the animation timer's pause limit (10 s)
 	[Fact]
 	public void AnimationStartsAfterTheViewHasStoodStill()

@@ -534,6 +534,7 @@ public double findLinkedFlux() {
 /**/
 double	f= 0;
 if (_biotDoc == null) return f;
+_biotDoc.waitForCompute();
 createSelfProbeAndPathDensity();
 if (_selfProbe == null) return f;
 transformSelfProbeAndPathDensityToLabFrame();
@@ -551,6 +552,7 @@ return f;
 public double findSelfInductance() {
 /**/
 double	inductance= 0;
+if (_biotDoc != null) _biotDoc.waitForCompute();	// a compute reads current(), which is 1 A while this runs
 createSelfProbeOptimizingForSelfInductance(true);
 if (_selfProbe == null) return inductance;
 transformSelfProbeAndPathDensityToLabFrame();
@@ -599,6 +601,7 @@ _force= new XYZ();
 _torque= new XYZ();
 if (_biotDoc == null) return;
 if (_biotDoc.partialFieldMatrix() == null) return;
+_biotDoc.waitForCompute();
 createSelfProbeAndPathDensity();
 if (_selfProbe == null) return;
 transformSelfProbeAndPathDensityToLabFrame();
