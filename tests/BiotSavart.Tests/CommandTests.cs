@@ -84,9 +84,10 @@ public class CommandTests
 			// before a compute, no probe has results to export, though a Volumetric and a Planar of B hold arrays
 			foreach (string name in new string[] { "box", "plane", "axis" })
 			{
-				window.biotDoc().objects().Find(o => o.name() == name).setSelected(true);
+				BiotObject probe = window.biotDoc().objects().Find(o => o.name() == name);
+				probe.setSelected(true);
 				Assert.Equal("Export Results", captionOfTheMessageShownBy(TestMenu.item(window, "File", "Export Results...").PerformClick));
-				window.biotDoc().objects().Find(o => o.name() == name).setSelected(false);
+				probe.setSelected(false);
 			}
 			axis.setSelected(true);
 			TestMenu.item(window, "Compute", "Compute").PerformClick();
