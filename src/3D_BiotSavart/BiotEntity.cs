@@ -122,6 +122,14 @@ namespace BiotSavart
 
 		public void setPosition(XYZ newPosition)
 		{
+			if (!XYZ.Equal(_position, newPosition))
+			{
+				_looksDifferent = true;
+
+				if (_activeObject)
+					_feelsDifferent = true;
+			}
+
 			_position = newPosition;
 
 			// note that this will lose our parameter information
@@ -476,9 +484,14 @@ namespace BiotSavart
 			yt += modelviewMatrix[ip++];
 			zt += modelviewMatrix[ip++];
 			wt += modelviewMatrix[ip++];
-			xw = xt/wt;
-			yw = yt/wt;
-			zw = zt/wt;
+			// eye to clip coordinates, then through the viewport to the window (as gluProject)
+			double xc = projectionMatrix[0]*xt + projectionMatrix[4]*yt + projectionMatrix[8]*zt + projectionMatrix[12]*wt;
+			double yc = projectionMatrix[1]*xt + projectionMatrix[5]*yt + projectionMatrix[9]*zt + projectionMatrix[13]*wt;
+			double zc = projectionMatrix[2]*xt + projectionMatrix[6]*yt + projectionMatrix[10]*zt + projectionMatrix[14]*wt;
+			wt = projectionMatrix[3]*xt + projectionMatrix[7]*yt + projectionMatrix[11]*zt + projectionMatrix[15]*wt;
+			xw = viewport[0] + viewport[2]*(1 + xc/wt)/2;
+			yw = viewport[1] + viewport[3]*(1 + yc/wt)/2;
+			zw = (1 + zc/wt)/2;
 		}
 
 		public Extents windowExtents()

@@ -123,8 +123,9 @@ namespace BiotSavart
 				_text = newText;
 			if (_text == null)
 				return ReadTextResult.Success;
-			readText(new RSScanner(_text));
-			return eatText(null);
+			ReadTextResult result = readText(new RSScanner(_text));
+			eatText(null);
+			return result;
 		}
 
 		public virtual void startChange()
@@ -158,7 +159,7 @@ namespace BiotSavart
 		{
 			if (FenriDex.Equivalent(newCommentText, _commentText))
 				return;
-			_commentText = (string)(newCommentText).Clone();
+			_commentText = newCommentText == null ? null : (string)(newCommentText).Clone();
 			_subtleChange = true;
 		}
 

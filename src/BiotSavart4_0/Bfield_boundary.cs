@@ -182,9 +182,9 @@ namespace BiotSavart
             Parameter length, Parameter wireDiameter, double N, bool wireDiameterSpecified, bool windingSpecified,
             bool hexPacking)
         {
-            double ri = _innerRadius.mksValue();
-            double ro = _outerRadius.mksValue();
-            double zh = _length.mksValue();
+            double ri = innerRadius.mksValue();
+            double ro = outerRadius.mksValue();
+            double zh = length.mksValue();
             Parameter width, height;
             width = new Parameter(ro - ri);
             height = new Parameter(zh);
@@ -458,7 +458,9 @@ namespace BiotSavart
                 {
                     bMID.x = ri;
                     bMID.y = bMID.z = 0.0;
+                    Gl.glBegin(Gl.GL_POINTS);
                     Gl.glVertex3d(bMID.x, bMID.y, bMID.z);
+                    Gl.glEnd();
                     return;
                 }
                 else

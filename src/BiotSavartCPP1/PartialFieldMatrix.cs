@@ -65,6 +65,8 @@ namespace BiotSavart
 
 		public void objectFeelsDifferent(object o)
 		{
+			if (o is Probe)
+				((Probe)o).setGoodResult(false);	// also a probe that no conductor gives a cell
 			foreach (PartialField f in _partialFields)
 				f.objectFeelsDifferent(o);
 		}

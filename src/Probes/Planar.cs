@@ -515,6 +515,10 @@ public class Planar : Probe
 		if(q<xMin) xMin=q;if(q>xMax) xMax=q;
 		if(qq<yMin) yMin=qq;if(qq>yMax) yMax=qq;
 		if(qqq<zMin) zMin=qqq;if(qqq>zMax) zMax=qqq;
+		q = probeU.x+probeV.x;qq = probeU.y+probeV.y;qqq = probeU.z+probeV.z;
+		if(q<xMin) xMin=q;if(q>xMax) xMax=q;
+		if(qq<yMin) yMin=qq;if(qq>yMax) yMax=qq;
+		if(qqq<zMin) zMin=qqq;if(qqq>zMax) zMax=qqq;
 		Extents e = new Extents();
 		e.xMin=xMin;e.xMax=xMax;e.yMin=yMin;e.yMax=yMax;e.zMin=zMin;e.zMax=zMax;
 		return e;

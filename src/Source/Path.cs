@@ -489,13 +489,13 @@ namespace BiotSavart
                 /* compare same number to see if they are the same */
                 PathVertex p = head;
                 int i1;
-                for (i1=n-1; i1>=0; i1--) {
+                for (i1=0; i1<n; i1++) {
                     if (p==null || !XYZ.Equal(p.x, v[i1]) || p.grid != g[i1])
                         break;
                     p = p.next;
                 }
 
-                if (i1==-1 && p==null)    /* they are the same */
+                if (i1==n && p==null)    /* they are the same */
                     return response;
             }
 

@@ -78,6 +78,8 @@ public class EditorTests
 		Solenoid solenoid = TestModel.find<Solenoid>(doc, "main");
 		SolenoidForm form = TestForm.edit<SolenoidForm>(solenoid);
 		form.wLength.Text = "60 cm";
+		form.wWinding.Text = "500";		// the wire diameter follows from the winding and the length typed
+		Assert.Equal(Math.Sqrt(0.02 * 0.6 / 500), new Parameter(form.wWireDiameter.Text).mksValue(), 8);
 		apply(form);
 		Assert.Equal(0.6, solenoid.length().mksValue(), 12);
 		Assert.Contains("length 60 cm\n", doc.text());

@@ -74,6 +74,23 @@ public class ParaxialTests
 	}
 
 	[Fact]
+	public void BParaxialRadialFieldAgreesWithJacksonToThirdOrder()
+	{
+		// a loop, a thin solenoid, a flat ring winding and a thick solenoid
+		double a = 0.05, r = 0.0025, z = 0.02, br, bz;
+		double[] j = new double[7];
+		BParaxial.b_loop_paraxial(a, r, z, out br, out bz);
+		Jackson.jf_loop_g(a, r, z, out j[0], out j[1], out j[2], out j[3], out j[4], out j[5], out j[6]);
+		Assert.Equal(1.0, br / (j[1] * 2e-7 * Math.PI), 5);
+		foreach (double[] g in new[] { new[] { a, a, 0.1 }, new[] { a, 0.07, 0.0 }, new[] { a, 0.07, 0.1 } })
+		{
+			BParaxial.b_solenoid_paraxial(g[0], g[1], g[2], r, z, out br, out bz);
+			Jackson.jf_solenoid_g(g[0], g[1], g[2], r, z, out j[0], out j[1], out j[2], out j[3], out j[4], out j[5], out j[6]);
+			Assert.Equal(1.0, br / (j[1] * 2e-7 * Math.PI), 5);
+		}
+	}
+
+	[Fact]
 	public void JacksonSolenoidAgreesWithItsLoopsNearTheAxis()
 	{
 		// a winding of 20 x 400 loops of equal current, against the paraxial field per unit current density

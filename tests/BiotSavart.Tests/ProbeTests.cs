@@ -139,6 +139,11 @@ public class ProbeTests
 			Assert.True(vertices.Count > 100);
 			foreach (XYZ v in vertices)
 				Assert.Equal(1.0, Math.Sqrt(v.x * v.x + v.y * v.y) / r0, 1);
+
+			// the box, 10 cm wide in a view 20 cm and 1000 pixels wide, spans the middle half of the window
+			Extents e = TestModel.find<Volumetric>(window.biotDoc(), "v").windowExtents();
+			Assert.Equal(250.0, e.xMin, 6);
+			Assert.Equal(750.0, e.yMax, 6);
 		}
 	}
 
@@ -198,5 +203,13 @@ public class ProbeTests
 			for (int i = 0; i < f.Length; i++)
 				Assert.Equal(expected[m][i % expected[m].Length], f[i], 12);
 		}
+
+		// a path emptied in the editor leaves no points and no result for the macro
+		LinearForm form = TestForm.edit<LinearForm>(p);
+		form.textBoxPath.Text = "";
+		TestForm.click(form, "Apply");
+		TestModel.compute(doc);
+		Assert.Equal(0, p.numberOfPoints());
+		Assert.False(p.hasResults());
 	}
 }

@@ -17,6 +17,23 @@ public class TextTests
 		Assert.Equal(text, p.ToString());
 	}
 
+	[Fact]
+	public void ObjectTextReportsAFailedCommandAndAPathKnowsItsOwnArrays()
+	{
+		Loop loop = new Loop();
+		Assert.Equal(ReadTextResult.Success, loop.eatText("comment {old}\npositionX 1 cm\n"));
+		Assert.Equal(ReadTextResult.Fail, loop.eatText("eulerPhi ninety\n"));
+		loop.setCommentText(null);
+		Assert.Null(loop.commentText());
+
+		Path path = new Path("start 0 0 0\ngoto 1 0 0\ngoto 1 2 0\n");
+		int n = 0;
+		XYZ[] v = null;
+		int[] g = null;
+		Assert.True(path.shortVectorArray(ref n, ref v, ref g));
+		Assert.False(path.shortVectorArray(ref n, ref v, ref g));
+	}
+
 	static double evaluate(string statement)
 	{
 		bool assigned;

@@ -93,7 +93,7 @@ class Contour3:CMath
 		{
 			for (j=1; j<probeNv; j++)
 			{
-				if (Zenrerix.Abort.CheckAbort()) return;
+				if (Zenrerix.Abort.CheckAbort()) { Gl.glDisable(Gl.GL_LINE_SMOOTH); return; }
 				x[0]=probeStart.x+(i-0.5)*ucell.x+(j-0.5)*vcell.x;
 				y[0]=probeStart.y+(i-0.5)*ucell.y+(j-0.5)*vcell.y;
 				z[0]=probeStart.z+(i-0.5)*ucell.z+(j-0.5)*vcell.z;

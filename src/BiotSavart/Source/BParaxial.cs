@@ -31,7 +31,7 @@ public static void b_loop_paraxial(double a, double r, double z, out double br, 
     loop3(a, z, bz3);
 
     br = -0.5 * r *
-	         (bz3[1] - 0.25 * bz3[3] * r_squared);
+	         (bz3[1] - 0.125 * bz3[3] * r_squared);
 
     bz = bz3[0] - 0.25 * bz3[2] * r_squared;
 }
@@ -77,7 +77,7 @@ public static void b_solenoid_paraxial(
 		}
 	}
     br = -0.5 * r *
-	         (bz3[1] - 0.25 * bz3[3] * r_squared);
+	         (bz3[1] - 0.125 * bz3[3] * r_squared);
 
     bz = bz3[0] - 0.25 * bz3[2] * r_squared;
 }
@@ -95,7 +95,7 @@ private static void loop3(double a, double z, double []bz)
 	bz[0] = MU0_OVER_2 * a * a / (r * CMath.sqrt(r));
 	bz[1] = - 3.0 * z * bz[0] / r;
 	bz[2] = 3.0 * (5.0 * z * z / r - 1.0) * bz[0] / r;
-	bz[3] = 15.0 * (2.0 / r - 7.0 * z * z / (r * r) + 1) * z * bz[0] / r;
+	bz[3] = 15.0 * (3.0 / r - 7.0 * z * z / (r * r)) * z * bz[0] / r;
 }
 /*
 klos3 (Ri, Ro, L, z, bz)

@@ -65,6 +65,8 @@ public class Extents
     */
     public void absorb(Extents other)
     {
+        if (!other.active)
+            return;
         if (active)
         {
             if (other.xMin < xMin) xMin = other.xMin;
