@@ -305,7 +305,9 @@ namespace BiotSavart
 			else
 				t.n = 0;
 
-			ni_entity_allocate(t, type, t.n, EntityIndirection.Direct);
+			int n = t.n;
+			t.n = 0;	// not yet allocated: ni_entity_allocate keeps an entity whose size it already has
+			ni_entity_allocate(t, type, n, EntityIndirection.Direct);
 
 			return t;
 		}
@@ -510,6 +512,8 @@ namespace BiotSavart
 					}
 
 					next = s.Substring(i);
+					s = next.TrimStart("\r\n".ToCharArray());
+					continue;
 				}
 
 				token_list = ni_parse(s, out next, out error);
@@ -544,7 +548,7 @@ namespace BiotSavart
 			// Get rid of all whitespace at the front: space, \t, \r or \n.
 			s = s.TrimStart("\r\n\t ".ToCharArray());
 
-			if (s[0] == '%')
+			if (s.Length == 0 || s[0] == '%')	// a blank line, like a comment, is skipped
 				return true;
 
 			if (s[0] != ')')
@@ -688,7 +692,7 @@ namespace BiotSavart
 		static double my_atof(string pc)
 		{
 			double r = 0.0;
-			try { r = double.Parse(pc); }
+			try { r = double.Parse(pc, System.Globalization.CultureInfo.InvariantCulture); }
 			catch { }
 			return r;
 		}
@@ -1064,10 +1068,14 @@ namespace BiotSavart
 		static int is_operator(string p, out string q)
 		{
 			q = p.Substring(0, 1);
-			if (known_operators.Contains(q))
-				return 1;
-			else
+			if (!known_operators.Contains(q))
 				return 0;
+			// the operators of two and three characters that the evaluator knows: <= >= == += -= *= /= and inner products such as +.*
+			if (p.Length > 2 && p[1] == '.' && "+-*/^<>".Contains(q) && "+-*/^<>".Contains(p[2].ToString()))
+				q = p.Substring(0, 3);
+			else if (p.Length > 1 && p[1] == '=' && "<>=+-*/".Contains(q))
+				q = p.Substring(0, 2);
+			return q.Length;
 		}
 
 		static string known_functions = ":sqrt:sin:cos:tan:log:log10:exp:abs:acos:asin:atan:sinh:cosh:tanh:asinh:acosh:atanh:floor:ceil:randn:iota:size:grup:grdn:invert:execute:take:besj:besy:sbesj:sbesy:sbesk:fft:select:reduce:integrate:scan:erf:erfc:j0:";
@@ -1223,6 +1231,9 @@ namespace BiotSavart
 
 					grade_index_vect = t;
 					grade_double_vect = arg.p;
+					for (int i = 1; i < arg.n; i++)
+						for (int j = i; j > 0 && (reverse ? gradedown_compare(j - 1, j) : gradeup_compare(j - 1, j)) > 0; j--)
+							grade_swap(j - 1, j);
 				}
 
 			ni_release(arg);
@@ -1482,7 +1493,7 @@ namespace BiotSavart
 
 		static double p_fmod(double x, double y)
 		{
-			return Math.IEEERemainder(x, y);
+			return x % y;	// C's fmod: the remainder takes the sign of x
 		}
 
 		static double p_atan2(double x, double y)
@@ -1850,7 +1861,7 @@ namespace BiotSavart
 									for (i = 0; i < leftArg.rank - 1; i++)
 										s[count++] = leftArg.shape[i];
 									for (i = 0; i < rightArg.rank - 1; i++)
-										s[count++] = rightArg.shape[i];
+										s[count++] = rightArg.shape[i + 1];
 								}
 
 								r = ni_new_entity_from_shape(EntityType.Real, n, s);
@@ -2068,10 +2079,10 @@ namespace BiotSavart
 
 						for (i = 0; i < sum; i++)
 						{
-							p[0] = r.p[i] + i * len;
+							int row = i * len;
 
 							for (j = 1; j < len; j++)
-								p[j] = psfn(p[j - 1], p[j]);
+								p[row + j] = psfn(p[row + j - 1], p[row + j]);
 						}
 					}
 				}
@@ -2474,9 +2485,9 @@ namespace BiotSavart
 					return OpIntegrate(null, rl);
 				else if (streq(s, "size"))
 					return OpSize(null, rl);
-				else if (streq(s, "gradeup"))
+				else if (streq(s, "grup"))
 					return OpGrade(rl, false);
-				else if (streq(s, "gradedown"))
+				else if (streq(s, "grdn"))
 					return OpGrade(rl, true);
 
 				else if (streq(s, "+reduce"))

@@ -8,11 +8,11 @@
 //
 public class Parameter {
     public Parameter (double x) {
-        setString (x.ToString ("G6"));
+        setString (x.ToString ("G6", System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public Parameter (double x, string units) {
-        setString (x.ToString ("G6") + units);
+        setString (x.ToString ("G6", System.Globalization.CultureInfo.InvariantCulture) + units);
     }
 
     public Parameter (string s) {

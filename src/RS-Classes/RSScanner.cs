@@ -29,8 +29,7 @@ public class RSScanner {
         uint n;
         scanCharactersFromSet(_charactersToBeSkipped);
         n = charactersInInt();
-        if (n > 0) {
-            result = int.Parse(_string.Substring((int)_scanLocation, (int)n));
+        if (n > 0 && int.TryParse(_string.Substring((int)_scanLocation, (int)n), out result)) {
             _scanLocation += n;
             return (true);
         }
@@ -46,7 +45,8 @@ public class RSScanner {
         if (n > 0) {
             result = 0.0;
             try {
-                result = double.Parse(_string.Substring((int)_scanLocation, (int)n));
+                result = double.Parse(_string.Substring((int)_scanLocation, (int)n).Replace('d', 'e').Replace('D', 'E'),
+                    System.Globalization.CultureInfo.InvariantCulture);
             }
             catch {}
             _scanLocation += n;
@@ -142,7 +142,7 @@ public class RSScanner {
     }
 
     public uint charactersInDouble() {
-        uint i, n, count;
+        uint i, n, count, mantissa = 0;
         char ch;
         int state;
 
@@ -174,7 +174,7 @@ public class RSScanner {
                     break;
                 case 1:
                     if (ch == '.') {
-                        state = 4;
+                        state = 3;
                     }
                     else if (isDigit(ch)) {
                         state = 2;
@@ -186,6 +186,7 @@ public class RSScanner {
                 case 2:
                     if (isE(ch)) {
                         state = 5;
+                        mantissa = count;
                     }
                     else if (ch == '.') {
                         state = 4;
@@ -208,6 +209,7 @@ public class RSScanner {
                 case 4:
                     if (isE(ch)) {
                         state = 5;
+                        mantissa = count;
                     }
                     else if (isDigit(ch)) {
                         state = 4;
@@ -224,7 +226,7 @@ public class RSScanner {
                         state = 7;
                     }
                     else {
-                        return (0);
+                        return (mantissa);	// no exponent: a unit such as d (degrees) follows the number
                     }
                     break;
                 case 6:
@@ -232,7 +234,7 @@ public class RSScanner {
                         state = 7;
                     }
                     else {
-                        return (0);
+                        return (mantissa);
                     }
                     break;
                 case 7:
@@ -362,6 +364,9 @@ public class RSScanner {
         string s;
         scanCharactersFromSet(_charactersToBeSkipped);
         scale = 1;
+        if (_scanLocation < _string.Length && !RSCharacterSet.alphabeticCharacterSet().characterIsMember(_string[(int)_scanLocation])) {
+            return (false);
+        }
         if (scanCharactersFromSet(RSCharacterSet.alphanumericCharacterSet(), out s)) {
             switch (s[0]) {
                 case 'd':
@@ -536,7 +541,7 @@ public class RSScanner {
             }
             count++;
         }
-        if (count > 0) {
+        if (count > 0 || i < n) {	// {} is the empty string
             result = _string.Substring((int)_scanLocation, (int)count);
             result = result.Replace("\\{", "{");
             result = result.Replace("\\}", "}");
@@ -570,7 +575,7 @@ public class RSScanner {
             else if (ch == '{') {
                 state = state + 1;
             }
-            else if (ch == '}') {
+            else if (ch == '}' && state > 0) {
                 state = state - 1;
             }
             count++;

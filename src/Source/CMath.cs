@@ -11,7 +11,7 @@ public class CMath
 
 	protected static double fmod(double x, double y)
 	{
-		return System.Math.IEEERemainder(x,y);
+		return x % y;	// the C library's fmod: the remainder takes the sign of x
 	}
 
 	protected static double fabs(double x)

@@ -48,6 +48,26 @@ public class DocumentTests
 	}
 
 	[Fact]
+	public void ModelTextReadsTheSameInACommaCulture()
+	{
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			CentreOfALongSolenoid();
+			BiotDoc doc = TestModel.document("Linear {\nname {p}\npath {start 0 0 0\ngoto 0 0 0.5\n}\nscript {f = z * 0.5}\n}\n");
+			TestModel.compute(doc);
+			double[] Ax, Ay, Az, A, Bx, By, Bz, B, f;
+			TestModel.find<Linear>(doc, "p").getResults(out Ax, out Ay, out Az, out A, out Bx, out By, out Bz, out B, out f);
+			Assert.Equal(0.25, f[1], 12);
+		}
+		finally
+		{
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
 	public void LongStraightWire()
 	{
 		BiotDoc doc = TestModel.document("Wire {\nname {w}\ncurrent 5\npath {start 0 0 -100\ngoto 0 0 100\n}\n}\n" +

@@ -54,4 +54,33 @@ public class TextTests
 		Assert.Equal(0.7651976865579666, evaluate("j0(1)"), 12);
 		Assert.Equal(0.1670246643405832, evaluate("j0(20)"), 12);
 	}
+
+	[Fact]
+	public void NiKnowsItsLongerOperatorsGradesAndSkipsCommentsAndBlankTails()
+	{
+		Assert.Equal(1.0, evaluate("2 <= 3"), 12);
+		Assert.Equal(0.0, evaluate("3 >= 4"), 12);
+		Assert.Equal(1.0, evaluate("2 == 2"), 12);
+		Assert.Equal(5.0, evaluate("a = 2; a += 3"), 12);
+		Assert.Equal(32.0, evaluate("(1 2 3) +.* (4 5 6)"), 12);
+		Assert.Equal(1.0, evaluate("grup 3 1 2"), 12);
+		Assert.Equal(1.0, evaluate("grdn 1 3 2"), 12);
+		Assert.Equal(5.0, evaluate("% a note\n2+3"), 12);
+		Assert.Equal(5.0, evaluate("2+3\n\t"), 12);
+	}
+
+	[Fact]
+	public void ScannerReadsExponentsUnitsAndTheNumberAfterAnAngle()
+	{
+		double x = 0;
+		Assert.True(new RSScanner("1.5d3").scanDouble(ref x));
+		Assert.Equal(1500.0, x, 12);
+		RSScanner angles = new RSScanner("90d 45 2t");
+		Assert.True(angles.scanDoubleA(ref x));
+		Assert.Equal(90.0, x, 12);
+		Assert.True(angles.scanDoubleA(ref x));
+		Assert.Equal(45.0, x, 12);
+		Assert.True(angles.scanDoubleA(ref x));
+		Assert.Equal(720.0, x, 12);
+	}
 }
