@@ -1338,6 +1338,7 @@ namespace BiotSavart
             colorDialog.Color = _editor.color();
             colorDialog.ShowDialog();
             _editor.setColor(colorDialog.Color);
+            colorDialog.Dispose();
 		}
 
 		private void cbFilamentary_CheckedChanged(object sender, System.EventArgs e)

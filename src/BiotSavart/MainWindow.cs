@@ -437,7 +437,8 @@ namespace BiotSavart
 		{
 			view.MakeCurrent();
 			view.drawRect(view.bounds());
-			view.GrabScreenshot().Save(fileName, ImageFormat.Png);
+			using (System.Drawing.Bitmap picture = view.GrabScreenshot())
+				picture.Save(fileName, ImageFormat.Png);
 		}
 
 		public BiotObject addNewObject(string type)

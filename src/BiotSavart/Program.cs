@@ -13,6 +13,7 @@ namespace BiotSavart
 	{
 		
 		private static bool newerVersionExists = false;
+		private static bool updateCheckFailed = false;
 		private static Version runningVersion;
 		private static Version latestVersion;
 		
@@ -145,7 +146,10 @@ namespace BiotSavart
 		public static void checkForUpdates()
 		{
 			checkForUpdatesWorker();
-			if ( newerVersionExists ) {
+			if ( updateCheckFailed ) {
+				MessageBox.Show( "The update feed could not be read, so it is not known whether a newer version exists.", "Check for updates failed" );
+			}
+			else if ( newerVersionExists ) {
 				StringBuilder str = new StringBuilder();
 				str.AppendFormat( "Version {0} of BiotSavart is now available.  You are running version {1}.",
 				                 threeNumberStringForVersion( latestVersion),
@@ -182,6 +186,7 @@ namespace BiotSavart
 			System.Console.WriteLine( "Checking for updates..." );
 			
 			newerVersionExists = false;
+			updateCheckFailed = true;	// until the feed gives a version
 			runningVersion = presentVersion();
 
 			try {
@@ -210,6 +215,7 @@ namespace BiotSavart
 				data.Close();
 				if ( null != matchedString ) {
 					latestVersion = new Version( matchedString );
+					updateCheckFailed = false;
 					newerVersionExists = false;
 					if ( latestVersion.Major > runningVersion.Major ) {
 						newerVersionExists = true;

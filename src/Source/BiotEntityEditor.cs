@@ -17,6 +17,12 @@ namespace BiotSavart.Editor
 		// access
 		public BiotEntity biotEntity() { return _biotEntity; }
 
+		public override void close()
+		{
+			_biotEntity._selectionChangedDelegate -= new SelectionChangedDelegate(selectionChanged);
+			base.close();
+		}
+
 		// communication with core BiotObject
 		public override void parametersDownloadToForm()
 		{

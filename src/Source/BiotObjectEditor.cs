@@ -23,6 +23,7 @@ namespace BiotSavart.Editor
 		// communication with core BiotObject
 		public virtual void close()
 		{
+			_biotObject._selectionChangedDelegate -= new SelectionChangedDelegate(selectionChanged);
 			_biotObject.setEditor(null);
 			_biotObject = null;
 		}

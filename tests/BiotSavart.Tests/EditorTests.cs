@@ -55,10 +55,12 @@ public class EditorTests
 		row["altitude"] = "2 cm";
 		row["winding"] = "5";
 		form.textBoxNotes.Text = "three turns\r\nnow";
+		form.wFluxPhiSteps.Text = "8.5";
 		apply(form);
 		Assert.Equal(3, loop.loopInfoidArray().Count);
 		Assert.Contains("{{7 cm} {2 cm} {5}}", doc.text());
 		Assert.Contains("comment {three turns\nnow}", doc.text());
+		Assert.Contains("fluxPhiSteps 8\n", doc.text());
 
 		// "-" removes every selected row, the last one too
 		form.dataGridView1.Rows[2].Selected = true;
@@ -80,6 +82,7 @@ public class EditorTests
 		form.wLength.Text = "60 cm";
 		form.wWinding.Text = "500";		// the wire diameter follows from the winding and the length typed
 		Assert.Equal(Math.Sqrt(0.02 * 0.6 / 500), new Parameter(form.wWireDiameter.Text).mksValue(), 8);
+		form.wFluxPhiSteps.Text = "";		// read as 0, as the other number boxes read an empty box
 		apply(form);
 		Assert.Equal(0.6, solenoid.length().mksValue(), 12);
 		Assert.Contains("length 60 cm\n", doc.text());

@@ -386,7 +386,7 @@ namespace BiotSavart.Editor
         }
 
         public int fluxPhiSteps() {
-            return int.Parse(_form.wFluxPhiSteps.Text);
+            return (int)CMath.atof(_form.wFluxPhiSteps.Text);
         }
 
         public void fluxPhiSteps(int newValue) {

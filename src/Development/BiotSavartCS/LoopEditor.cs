@@ -339,7 +339,7 @@ namespace BiotSavart.Editor
 		}
 		public int fluxPhiSteps()
 		{
-			return Int32.Parse(_form.wFluxPhiSteps.Text);
+			return (int)CMath.atof(_form.wFluxPhiSteps.Text);
 		}
 		public void fluxPhiSteps(int newValue)
 		{

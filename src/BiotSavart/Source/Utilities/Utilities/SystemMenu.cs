@@ -123,7 +123,7 @@ namespace BiotSavart.Source.Utilities
 		/// <returns>True if the item was previously enabled, false otherwise</returns>
 		public bool DisableItem	(int ID)
 		{
-			return apiEnableMenuItem(m_SysMenu, ID, 0) == 0 ;
+			return apiEnableMenuItem(m_SysMenu, ID, (int) (ItemFlags.mfByCommand | ItemFlags.mfGrayed)) == 0 ;
 		}
 		
 		/// <summary>
