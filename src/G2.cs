@@ -151,10 +151,10 @@ public class G2 {
   }
 
   public void square() {
-    if (_viewdx > _viewdy) {
-      _viewdx = _viewdy;
-    } else if (_viewdy > _viewdx) {
-      _viewdy = _viewdx;
+    if (Math.Abs(_viewdx) > Math.Abs(_viewdy)) {	// a frame's top may lie above its bottom: keep each sign
+      _viewdx = Math.Sign(_viewdx) * Math.Abs(_viewdy);
+    } else if (Math.Abs(_viewdy) > Math.Abs(_viewdx)) {
+      _viewdy = Math.Sign(_viewdy) * Math.Abs(_viewdx);
     }
     _vxmax = _vxmin + _viewdx / (float)(_right - _left);
     _vymax = _vymin + _viewdy / (float)(_top - _bottom);
@@ -235,10 +235,10 @@ public class G2 {
   }
 
   public void newdrawing() {
-    _xmin = 0.0;
-    _xmax = 0.0;
-    _ymin = 0.0;
-    _ymax = 0.0;
+    _xmin = double.MaxValue;	// nothing drawn yet: the first point sets the extents
+    _xmax = -double.MaxValue;
+    _ymin = double.MaxValue;
+    _ymax = -double.MaxValue;
   }
 
   public void extents(out double xmin, out double xmax, out double ymin, out double ymax) {
@@ -766,8 +766,8 @@ public class G2 {
   }
 
   private static double[] dash1 = new double[] {10.0, 10.0, 0.0};
-  private static double[] dash2 = new double[] {0.030, 0.010, 0.010, 0.010, 0.0};
-  private static double[] dash3 = new double[] {0.030, 0.030, 0.0};
+  private static double[] dash2 = new double[] {30.0, 10.0, 10.0, 10.0, 0.0};	// pixels, as dash1
+  private static double[] dash3 = new double[] {30.0, 30.0, 0.0};
   private double lastX;
   private double lastY;
   private float phase;

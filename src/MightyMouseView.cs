@@ -47,7 +47,7 @@ public class MightyMouseView : UserControl
 
 	protected bool shiftKeyIsDepressed()
 	{
-		return (_modifiers == Keys.Shift);
+		return ((_modifiers & Keys.Shift) == Keys.Shift);
 	}
 
 	public virtual void setModifiers(Keys modifiers)

@@ -213,8 +213,10 @@ public class ZoomPlotView : ZoomView
             }
 
             Rectangle r = new Rectangle((int)left, (int)bottom, (int)(right - left), (int)(top - bottom));
-            _graphics.FillRectangle(new SolidBrush(Color.FromArgb(25, Color.Black)), r);
-            _graphics.DrawRectangle(new Pen(Brushes.Black, (float)gPixelX), r);
+            using (SolidBrush shade = new SolidBrush(Color.FromArgb(25, Color.Black)))
+                _graphics.FillRectangle(shade, r);
+            using (Pen edge = new Pen(Brushes.Black, (float)gPixelX))
+                _graphics.DrawRectangle(edge, r);
         }
     }
 

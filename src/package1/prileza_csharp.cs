@@ -149,11 +149,11 @@ public class PRILEZA {
       _xd.type=type;
    }
    public void xmin(double xmin) {
-      _xd.a = _xd.type==AxisType.Linear ? xmin : Math.Log10(xmin);
+      _xd.a = _xd.type==AxisType.Linear ? xmin : Math.Log10(xmin < EPS ? EPS : xmin);
       _xd.fix_a=true;
    }
    public void xmax(double xmax) {
-      _xd.b = _xd.type==AxisType.Linear ? xmax : Math.Log10(xmax);
+      _xd.b = _xd.type==AxisType.Linear ? xmax : Math.Log10(xmax < EPS ? EPS : xmax);
       _xd.fix_b=true;
    }
    public void dx(double dx) {
@@ -170,11 +170,11 @@ public class PRILEZA {
       _yd.type=type;
    }
    public void ymin(double ymin) {
-      _yd.a = _yd.type==AxisType.Linear ? ymin : Math.Log10(ymin);
+      _yd.a = _yd.type==AxisType.Linear ? ymin : Math.Log10(ymin < EPS ? EPS : ymin);
       _yd.fix_a=true;
    }
    public void ymax(double ymax) {
-      _yd.b = _yd.type==AxisType.Linear ? ymax : Math.Log10(ymax);
+      _yd.b = _yd.type==AxisType.Linear ? ymax : Math.Log10(ymax < EPS ? EPS : ymax);
       _yd.fix_b=true;
    }
    public void dy(double dy) {
@@ -280,18 +280,7 @@ public class PRILEZA {
       AxisSpecification xd_scale = _xd;
       AxisSpecification yd_scale = _yd;
 
-      if(xd_scale.type == AxisType.Log && xd_scale.fix_a) {
-         xd_scale.a = Math.Log10(xd_scale.a < EPS ? EPS : xd_scale.a);
-      }
-      if(xd_scale.type == AxisType.Log && xd_scale.fix_b) {
-         xd_scale.b = Math.Log10(xd_scale.b < EPS ? EPS : xd_scale.b);
-      }
-      if(yd_scale.type == AxisType.Log && yd_scale.fix_a) {
-         yd_scale.a = Math.Log10(yd_scale.a < EPS ? EPS : yd_scale.a);
-      }
-      if(yd_scale.type == AxisType.Log && yd_scale.fix_b) {
-         yd_scale.b = Math.Log10(yd_scale.b < EPS  ? EPS : yd_scale.b);
-      }
+      // the fixed limits of a log axis are in decades already: xmin ... ymax take their logarithms
       if(!_xd.scale_expands) {
          initializeDataLimits(ref xd_scale);
       }
@@ -971,7 +960,7 @@ public class PRILEZA {
       } else {
          qm=1;
       }
-      foraqt="{.0e}";
+      foraqt="0e+00";
       return;
    }
 

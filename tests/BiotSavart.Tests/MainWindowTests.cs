@@ -146,6 +146,29 @@ public class MainWindowTests
 				Application.DoEvents();
 			window.savePicture(animated);
 			Assert.NotEqual(System.IO.File.ReadAllBytes(still), System.IO.File.ReadAllBytes(animated));
+
+			// a pause of more than 10 s between two ticks (a window kept busy) does not stop it
+			time.SetValue(view, (double)time.GetValue(view) - 11);
+			window.savePicture(still);
+			end = System.DateTime.Now.AddSeconds(1);
+			while (System.DateTime.Now < end)
+				Application.DoEvents();
+			window.savePicture(animated);
+			Assert.NotEqual(System.IO.File.ReadAllBytes(still), System.IO.File.ReadAllBytes(animated));
+		}
+	}
+
+	// a loop drawn from 270 degrees across 0 to 90 degrees: its right half, the part from 0 to 90 too
+	[Fact]
+	public void PartialLoopAcrossZeroIsDrawnWhole()
+	{
+		using (MainWindow window = TestModel.shownWindow("Loop {\nname {l}\nloop 5 cm 0\nwireDiameter 1 cm\nphi 270 90\n}\n"))
+		{
+			System.Collections.Generic.List<XYZ> vertices = ProbeTests.drawnPolygonVertices(window,
+				TestModel.find<Loop>(window.biotDoc(), "l"), 0.1);
+			Assert.All(vertices, v => Assert.True(v.x > -0.001));
+			Assert.Contains(vertices, v => v.y > 0.04);
+			Assert.Contains(vertices, v => v.y < -0.04);
 		}
 	}
 

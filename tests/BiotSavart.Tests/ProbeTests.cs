@@ -94,7 +94,7 @@ public class ProbeTests
 	}
 
 	// the vertices of the polygons that an entity draws, in lab coordinates, read back through OpenGL's feedback
-	static List<XYZ> drawnPolygonVertices(MainWindow window, BiotEntity entity, double halfSize)
+	internal static List<XYZ> drawnPolygonVertices(MainWindow window, BiotEntity entity, double halfSize)
 	{
 		window.openGLView().MakeCurrent();
 		float[] buffer = new float[1 << 22];

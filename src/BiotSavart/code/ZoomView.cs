@@ -321,8 +321,8 @@ public class ZoomView : DragoutImageView {
     // bounds
     public NSRect bounds() {
         NSRect bounds = new NSRect();
-        bounds.origin.x = Location.X;
-        bounds.origin.y = Location.Y;
+        bounds.origin.x = ClientRectangle.X;	// the control's own coordinates, in which the mouse is given
+        bounds.origin.y = ClientRectangle.Y;
         bounds.size.width = Size.Width;
         bounds.size.height = Size.Height;
 

@@ -7,6 +7,11 @@ public struct NSPoint
 {
 	public double x;
 	public double y;
+
+	public override string ToString()
+	{
+		return (new StringBuilder()).AppendFormat("{{x={0},y={1}}}", x, y).ToString();
+	}
 };
 
 public struct NSSize
@@ -14,7 +19,7 @@ public struct NSSize
 	public double width;
 	public double height;
 
-	public string ToString()
+	public override string ToString()
 	{
 		return (new StringBuilder()).AppendFormat("{{width={0},height={1}}}", width, height).ToString();
 	}
@@ -32,7 +37,7 @@ public struct NSRect
 		size.width = width;
 		size.height = height;
 	}
-	public string ToString()
+	public override string ToString()
 	{
 		return (new StringBuilder()).AppendFormat("{{origin={0},size={1}}}", origin, size).ToString();
 	}

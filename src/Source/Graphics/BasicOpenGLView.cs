@@ -321,6 +321,7 @@ public class BasicOpenGLView : MouseOpenGLView {
 		if (fAnimate) {
 			double deltaTime = CFAbsoluteTimeGetCurrent() - time;
 			if (deltaTime > 10.0)  {
+				time = CFAbsoluteTimeGetCurrent();	// the next tick animates again
 				return;
 			}
 			if (!gTrackball || gTrackingViewInfo != this) {
@@ -1423,7 +1424,7 @@ public class BasicOpenGLView : MouseOpenGLView {
 					break;
 
 				case ScrollEventType.ThumbPosition:
-                    yMin = yMinMin + (dY - dy) * scroller.Value / 100.0;
+                    yMin = yMinMin + (dY - dy) * scrollEvent.NewValue / 100.0;
 					yMax = yMin + dy;
 					break;
 

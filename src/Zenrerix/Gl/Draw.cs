@@ -66,7 +66,7 @@ namespace Zenrerix
 			//	The base lies in the x-y plane, so all of its triangles
 			//	share the same normal.
 			//
-			Gl.glNormal3d(0, 0, 1);
+			Gl.glNormal3d(0, 0, -1);	// outwards: the tip is at z = 1
 
 			//
 			//	The following draws the flat base of the cone as a fan of
@@ -275,9 +275,6 @@ namespace Zenrerix
 				return;
 			}
 
-			if(pb <= pa)
-				pb += 360;
-
 			double cpa = cos(DTR*pa), spa = sin(DTR*pa);
 			double cpb = cos(DTR*pb), spb = sin(DTR*pb);
 
@@ -295,7 +292,7 @@ namespace Zenrerix
 
 			bool inPreviousSegment = (pb < pa);
 
-			for(i=2, inp = np; inp > 0 && i>0; inp--)
+			for(i = inPreviousSegment ? 3 : 2, inp = np; inp > 0 && i>0; inp--)	// across 0: on to 360 after the start
 			{
 				if(inp > 1)
 				{
