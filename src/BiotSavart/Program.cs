@@ -13,7 +13,6 @@ namespace BiotSavart
 	{
 		
 		private static bool newerVersionExists = false;
-		private static bool updateCheckFailed = false;
 		private static Version runningVersion;
 		private static Version latestVersion;
 		
@@ -146,7 +145,7 @@ namespace BiotSavart
 		public static void checkForUpdates()
 		{
 			checkForUpdatesWorker();
-			if ( updateCheckFailed ) {
+			if ( latestVersion == null ) {
 				MessageBox.Show( "The update feed could not be read, so it is not known whether a newer version exists.", "Check for updates failed" );
 			}
 			else if ( newerVersionExists ) {
@@ -186,7 +185,7 @@ namespace BiotSavart
 			System.Console.WriteLine( "Checking for updates..." );
 			
 			newerVersionExists = false;
-			updateCheckFailed = true;	// until the feed gives a version
+			latestVersion = null;	// until the feed gives a version
 			runningVersion = presentVersion();
 
 			try {
@@ -215,7 +214,6 @@ namespace BiotSavart
 				data.Close();
 				if ( null != matchedString ) {
 					latestVersion = new Version( matchedString );
-					updateCheckFailed = false;
 					newerVersionExists = false;
 					if ( latestVersion.Major > runningVersion.Major ) {
 						newerVersionExists = true;
