@@ -182,7 +182,7 @@ namespace BiotSavart {
         }
 
         public void setArrowQuantity(string s) {
-            if (!FenriDex.Equivalent(_arrowQuantity, s))
+            if (!StringUtilities.Equivalent(_arrowQuantity, s))
                 _looksDifferent = true;
             _arrowQuantity = s;
         }

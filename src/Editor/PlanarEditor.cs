@@ -256,13 +256,13 @@ namespace BiotSavart.Editor
 		public override
 		string notes()
 		{
-			return FenriDex.convertToUnix(_form.textBoxNotes.Text);
+			return StringUtilities.convertToUnix(_form.textBoxNotes.Text);
 		}
 		
 		public override
 		void notes(string newValue)
 		{
-			_form.textBoxNotes.Text=FenriDex.convertToWindows(newValue);
+			_form.textBoxNotes.Text=StringUtilities.convertToWindows(newValue);
 		}
 		
 		public
@@ -280,14 +280,14 @@ namespace BiotSavart.Editor
 		public
 		string macro()
 		{
-			return FenriDex.convertToUnix(_form.textBoxMacro.Text);
+			return StringUtilities.convertToUnix(_form.textBoxMacro.Text);
 		}
 		
 		public
 		void macro(string newValue)
 		{
 			if(newValue!=null)
-				_form.textBoxMacro.Text=FenriDex.convertToWindows(newValue);
+				_form.textBoxMacro.Text=StringUtilities.convertToWindows(newValue);
 			else
 				_form.textBoxMacro.Text="";
 		}

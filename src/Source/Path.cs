@@ -59,7 +59,7 @@ namespace BiotSavart
 
         public ReadTextResult eatText (string newText)
         {
-            if (FenriDex.Equivalent(newText,_text))
+            if (StringUtilities.Equivalent(newText,_text))
                 return ReadTextResult.Success;
 
             _text = null;

@@ -172,8 +172,8 @@ namespace BiotSavart.Editor
 		public override double eulerPsi() { return atof(_form.wEulerPsi.Text); }
 		public override void   eulerPsi(double newValue) { _form.wEulerPsi.Text = newValue.ToString(); }
 
-		public override string notes() { return FenriDex.convertToUnix(_form.textBoxNotes.Text); }
-		public override void notes(string newValue) { _form.textBoxNotes.Text = FenriDex.convertToWindows(newValue); }
+		public override string notes() { return StringUtilities.convertToUnix(_form.textBoxNotes.Text); }
+		public override void notes(string newValue) { _form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue); }
 
 			// conductor stuff
 		public override bool drawLPoints() { return _form.cbDrawLPoints.Checked; }

@@ -194,11 +194,11 @@ namespace BiotSavart.Editor
         }
 
         override public string notes() {
-            return (FenriDex.convertToUnix(_form.textBoxNotes.Text));
+            return (StringUtilities.convertToUnix(_form.textBoxNotes.Text));
         }
 
         override public void notes(string newValue) {
-            _form.textBoxNotes.Text = FenriDex.convertToWindows(newValue);
+            _form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue);
         }
 
         override public bool drawFilamentary() {

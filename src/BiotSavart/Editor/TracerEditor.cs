@@ -140,11 +140,11 @@ namespace BiotSavart.Editor
         }
         public override string notes()
         {
-            return FenriDex.convertToUnix(_form.textBoxNotes.Text);
+            return StringUtilities.convertToUnix(_form.textBoxNotes.Text);
         }
         public override void notes(string newValue)
         {
-            _form.textBoxNotes.Text = FenriDex.convertToWindows(newValue);
+            _form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue);
         }
         public bool drawStart()
         {

@@ -549,7 +549,7 @@ namespace BiotSavart.Editor
 		/// <returns><see langword="string">..[2]</see> </returns>
 		public override string notes()
 		{
-			return (FenriDex.convertToUnix(_form.textBoxNotes.Text));
+			return (StringUtilities.convertToUnix(_form.textBoxNotes.Text));
 		}
 
 
@@ -568,7 +568,7 @@ namespace BiotSavart.Editor
 		/// </remarks>
 		public override void notes( string  newValue )
 		{
-			_form.textBoxNotes.Text = FenriDex.convertToWindows(newValue);
+			_form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue);
 		}
 
 
@@ -583,7 +583,7 @@ namespace BiotSavart.Editor
 		/// <returns><see langword="string">..[1]</see> </returns>
 		public string macro()
 		{
-			return (FenriDex.convertToUnix(_form.textBoxMacro.Text));
+			return (StringUtilities.convertToUnix(_form.textBoxMacro.Text));
 		}
 
 
@@ -603,7 +603,7 @@ namespace BiotSavart.Editor
 		{ 
 			if (newValue != null)
 			{
-				_form.textBoxMacro.Text = FenriDex.convertToWindows(newValue);
+				_form.textBoxMacro.Text = StringUtilities.convertToWindows(newValue);
 			}else
 			{
 				_form.textBoxMacro.Text = "";

@@ -695,7 +695,7 @@ namespace BiotSavart
 
 		public void setMacro(String newMacro)
 		{
-			if (!FenriDex.Equivalent(newMacro, _macro)) {
+			if (!StringUtilities.Equivalent(newMacro, _macro)) {
 				_macro = newMacro;
 				_subtleChange = true;
 				_plotDifferent = true;

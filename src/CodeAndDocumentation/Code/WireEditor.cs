@@ -176,12 +176,12 @@ namespace BiotSavart.Editor
 
 		public override string notes()
 		{
-			return FenriDex.convertToUnix(_form.textBoxNotes.Text);
+			return StringUtilities.convertToUnix(_form.textBoxNotes.Text);
 		}
 
 		public override void notes(string newValue)
 		{
-			_form.textBoxNotes.Text = FenriDex.convertToWindows(newValue);
+			_form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue);
 		}
 
 		public override bool drawLPoints()
@@ -265,12 +265,12 @@ namespace BiotSavart.Editor
 
 		public string pathText()
 		{
-			return FenriDex.convertToUnix(_form.textBoxForPath.Text);
+			return StringUtilities.convertToUnix(_form.textBoxForPath.Text);
 		}
 
 		public void pathText(string newValue)
 		{
-			_form.textBoxForPath.Text = FenriDex.convertToWindows(newValue);
+			_form.textBoxForPath.Text = StringUtilities.convertToWindows(newValue);
 		}
 
 		public string fluxPathStep()

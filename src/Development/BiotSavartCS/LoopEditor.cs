@@ -211,12 +211,12 @@ namespace BiotSavart.Editor
 		public override string notes()
 		{
 			// form is in windows mode; convert to unix mode
-			return FenriDex.convertToUnix(_form.textBoxNotes.Text);
+			return StringUtilities.convertToUnix(_form.textBoxNotes.Text);
 		}
 		public override void notes(string newValue)
 		{
 			// form is in windows mode; convert to windows mode
-			_form.textBoxNotes.Text = FenriDex.convertToWindows(newValue);
+			_form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue);
 		}
 		public override bool drawLPoints()
 		{

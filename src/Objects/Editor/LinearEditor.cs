@@ -179,24 +179,24 @@ namespace BiotSavart.Editor {
         }
         
         public override string notes() {
-            return FenriDex.convertToUnix(_form.textBoxNotes.Text);
+            return StringUtilities.convertToUnix(_form.textBoxNotes.Text);
         }
         public override void notes(string newValue) {
-            _form.textBoxNotes.Text = FenriDex.convertToWindows(newValue);
+            _form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue);
         }
 
         public string macro() {
-            return FenriDex.convertToUnix(_form.textBoxMacro.Text);
+            return StringUtilities.convertToUnix(_form.textBoxMacro.Text);
         }
         public void macro(string newValue) {
-            _form.textBoxMacro.Text = FenriDex.convertToWindows(newValue);
+            _form.textBoxMacro.Text = StringUtilities.convertToWindows(newValue);
         }
 
         public string pathText() {
-            return FenriDex.convertToUnix(_form.textBoxPath.Text);
+            return StringUtilities.convertToUnix(_form.textBoxPath.Text);
         }
         public void pathText(string newValue) {
-            _form.textBoxPath.Text = FenriDex.convertToWindows(newValue);;
+            _form.textBoxPath.Text = StringUtilities.convertToWindows(newValue);;
         }
 
         public ArrayList plotArray() {

@@ -132,13 +132,13 @@ namespace BiotSavart.Editor
         // notes
         public override string notes()
         {
-            return FenriDex.convertToUnix(_form.textBoxNotes.Text);
+            return StringUtilities.convertToUnix(_form.textBoxNotes.Text);
         }
 
         // notes
         public override void notes(string newValue)
         {
-            _form.textBoxNotes.Text = FenriDex.convertToWindows(newValue);
+            _form.textBoxNotes.Text = StringUtilities.convertToWindows(newValue);
         }
 
         // biasFieldX

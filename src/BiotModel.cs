@@ -46,11 +46,11 @@ namespace BiotSavart
                     }
                 }
             }
-            if (objectCode != (uint)0)
+            if (objectCode != 0)
             {
                 foreach(BiotObject x in _drawList)
                 {
-                    if ((x.uniqueID() == (long)objectCode) && (x.select(true)))
+                    if ((x.uniqueID() == objectCode) && (x.select(true)))
                     {
                         x.setSelected(true);
                     }

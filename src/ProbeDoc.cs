@@ -50,7 +50,7 @@ namespace BiotSavart
 		}
 		public override void setProbe(Probe probe)
 		{
-			_probe = ((Linear)(probe));
+			_probe = (Linear)probe;
 			_interface.setProbe(_probe);
 			_form.setProbe(_probe);  // wire
 			updateName();
@@ -96,7 +96,7 @@ namespace BiotSavart
 		}
 		public override void setProbe(Probe probe)
 		{
-			_planar = ((Planar)(probe));
+			_planar = (Planar)probe;
 			_interface.setProbe(_planar);
 			_form.setProbe(_planar);  // wire
 			updateName();

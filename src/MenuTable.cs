@@ -112,9 +112,7 @@ public class MenuTable
                 if (afterItemMenuTableTag.RepresentedObject != null && afterItemMenuTableTag.Type != type)
                 {
                     ToolStripSeparator afterSeparator = new ToolStripSeparator();
-                    afterSeparator.Tag = new MenuTableTag(type, null);
-                    MenuTableTag afterSeparatorTag = afterSeparator.Tag as MenuTableTag;
-                    afterSeparatorTag.Type = afterItemMenuTableTag.Type;
+                    afterSeparator.Tag = new MenuTableTag(afterItemMenuTableTag.Type, null);
                     _menu.DropDownItems.Insert(locToInsert + 1, afterSeparator);
                 }
             }

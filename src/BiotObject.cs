@@ -157,9 +157,9 @@ namespace BiotSavart
 
 		public void setCommentText(string newCommentText)
 		{
-			if (FenriDex.Equivalent(newCommentText, _commentText))
+			if (StringUtilities.Equivalent(newCommentText, _commentText))
 				return;
-			_commentText = newCommentText == null ? null : (string)(newCommentText).Clone();
+			_commentText = newCommentText;
 			_subtleChange = true;
 		}
 
@@ -231,8 +231,7 @@ namespace BiotSavart
 			StringBuilder sb = new StringBuilder(s);
 			sb.Replace("{", @"\{");
 			sb.Replace("}", @"\}");
-			string sss = sb.ToString();
-			return sss;
+			return sb.ToString();
 		}
 		
 		public string safeVersionOfName(string name)
