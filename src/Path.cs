@@ -67,7 +67,7 @@ namespace BiotSavart
                 return ReadTextResult.Success;
             }
 
-            _text = (string) newText.Clone ();
+            _text = newText;
             return parseText ();
         }
 

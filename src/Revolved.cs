@@ -139,49 +139,49 @@ namespace BiotSavart {
             PathVertex searchList;
             int j, segments;
             double t, z = 0;
-            double lastTurnLength = 0, last_z = 0;
+            double lastRadius = 0, last_z = 0;
 
             if (_nLoop > 0) return;
 
             searchList = _path.getList();
             if (searchList == null) return;
 
-            double thisTurnLength, radius = 0, q;
+            double thisRadius, this_z = 0, q;
             t = 0; z = 0;
             double totalWinding = 0;
             j = 0;
             while (searchList != null) {
-                thisTurnLength = searchList.x.x;
-                radius = searchList.x.z;
+                thisRadius = searchList.x.x;
+                this_z = searchList.x.z;
                 if (searchList.grid != 0) {
-                    double dlength = thisTurnLength - lastTurnLength;
-                    double dz = radius - last_z;
+                    double dr = thisRadius - lastRadius;
+                    double dz = this_z - last_z;
                     if (_uniformDensity) {
                         // assume that the winding density is the same per unit length of path.
-                        double dp =  CMath.sqrt(dlength * dlength + dz * dz);
+                        double dp =  CMath.sqrt(dr * dr + dz * dz);
                         totalWinding += dp;
                         q = dp;
                     } else
                         q = -795774.715457 * dz;
                     if (q != 0) {
-                        if (lastTurnLength != 0 || thisTurnLength != 0) {
+                        if (lastRadius != 0 || thisRadius != 0) {
                             segments = searchList.grid;
-                            dlength /= segments;
+                            dr /= segments;
                             dz /= segments;
                             q /= segments;
-                            t = lastTurnLength + 0.5 * dlength;
+                            t = lastRadius + 0.5 * dr;
                             z = last_z + 0.5 * dz;
                             while (segments-- > 0) {
                                 ++j;
-                                t += dlength;
+                                t += dr;
                                 z += dz;
                             }
                         }
                     }
                 }
                 searchList = searchList.next;
-                lastTurnLength = thisTurnLength;
-                last_z = radius;
+                lastRadius = thisRadius;
+                last_z = this_z;
             }
             _nLoop = j;
             try {
@@ -193,39 +193,39 @@ namespace BiotSavart {
             searchList = _path.getList();
             j = 0;
             while (searchList != null) {
-                thisTurnLength = searchList.x.x;
-                radius = searchList.x.z;
+                thisRadius = searchList.x.x;
+                this_z = searchList.x.z;
                 if (searchList.grid != 0) {
-                    double dlength = thisTurnLength - lastTurnLength;
-                    double dz = radius - last_z;
+                    double dr = thisRadius - lastRadius;
+                    double dz = this_z - last_z;
                     if (_uniformDensity) {
                         // assume that the winding density is the same per unit length of path.
-                        double dp = CMath.sqrt(dlength * dlength + dz * dz);
+                        double dp = CMath.sqrt(dr * dr + dz * dz);
                         q = dp / totalWinding;
                     } else
                         q = -795774.715457 * dz;
                     if (q != 0) {
-                        if (lastTurnLength != 0 || thisTurnLength != 0) {
+                        if (lastRadius != 0 || thisRadius != 0) {
                             segments = searchList.grid;
-                            dlength /= segments;
+                            dr /= segments;
                             dz /= segments;
                             q /= segments;
-                            t = lastTurnLength + 0.5 * dlength;
+                            t = lastRadius + 0.5 * dr;
                             z = last_z + 0.5 * dz;
                             while (segments-- > 0) {
                                 _loop[j].radius = CMath.fabs(t);
                                 _loop[j].altitude = z;
                                 _loop[j].winding = q;
                                 ++j;
-                                t += dlength;
+                                t += dr;
                                 z += dz;
                             }
                         }
                     }
                 }
                 searchList = searchList.next;
-                lastTurnLength = thisTurnLength;
-                last_z = radius;
+                lastRadius = thisRadius;
+                last_z = this_z;
             }
         }
 
@@ -296,9 +296,9 @@ namespace BiotSavart {
                     if (winding == 0) continue;
                     if (radius <= 0) continue;
 
-                    double Aphi_, Br_, Bz_, dzdz_, dzdr_, drdr_, loopg;
+                    double Aphi_, Br_, Bz_, dBrdr_, dBrdz_, dBzdr_, dBzdz_;
                     BLoop.b_loop_g(radius, wireDiameter2overFour, rp, dz,
-                        out Aphi_, out Br_, out Bz_, out dzdz_, out dzdr_, out drdr_, out loopg);
+                        out Aphi_, out Br_, out Bz_, out dBrdr_, out dBrdz_, out dBzdr_, out dBzdz_);
 
                     double factor = winding;
                     A_phi += Aphi_ * factor;
@@ -557,7 +557,7 @@ namespace BiotSavart {
         public override void createSelfProbeOptimizingForSelfInductance(bool optimizeForSelfInductance) {
             if (_nLoop <= 0) return;
             XYZ e;
-            double rrr, sin, cos, scos, ssin, s, phi, dphi;
+            double radius, sinStep, cosStep, scos, ssin, cosNext, sinNext, dphi;
             int n, i, j, totalM;
             if (optimizeForSelfInductance)
                 n = 1;
@@ -572,35 +572,35 @@ namespace BiotSavart {
             _formPathDensity = new XYZ[totalM];
             j = 0;
             for (i = 0; i < _nLoop; ++i) {
-                rrr = _loop[i].radius;
+                radius = _loop[i].radius;
                 double phi0 = 0;
                 double phi1 = DEFAULT_phi1;
                 dphi = DTR * (phi1 - phi0) / n;
-                cos = CMath.cos(dphi);
-                sin = CMath.sin(dphi);
+                cosStep = CMath.cos(dphi);
+                sinStep = CMath.sin(dphi);
                 scos = 1;
                 ssin = 0;
-                e.x = rrr * scos;
-                e.y = rrr * ssin;
+                e.x = radius * scos;
+                e.y = radius * ssin;
                 e.z = _loop[i].altitude;
                 for (int k = n; k > 0; --k) {
                     if (k > 0) {
-                        s = cos * scos - sin * ssin;
-                        phi = sin * scos + cos * ssin;
+                        cosNext = cosStep * scos - sinStep * ssin;
+                        sinNext = sinStep * scos + cosStep * ssin;
                     } else {
-                        s = 1;
-                        phi = 0;
+                        cosNext = 1;
+                        sinNext = 0;
                     }
-                    e.x = rrr * s;
-                    e.y = rrr * phi;
+                    e.x = radius * cosNext;
+                    e.y = radius * sinNext;
                     m[j] = e;
-                    double mMagnitude = rrr * dphi * _winding * _loop[i].winding;
-                    _formPathDensity[j].x = -phi * mMagnitude;
-                    _formPathDensity[j].y = s * mMagnitude;
+                    double mMagnitude = radius * dphi * _winding * _loop[i].winding;
+                    _formPathDensity[j].x = -sinNext * mMagnitude;
+                    _formPathDensity[j].y = cosNext * mMagnitude;
                     _formPathDensity[j].z = 0;
                     ++j;
-                    scos = s;
-                    ssin = phi;
+                    scos = cosNext;
+                    ssin = sinNext;
                 }
             }
         }

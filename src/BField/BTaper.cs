@@ -92,7 +92,7 @@ namespace BiotSavart.BField
 
             B0 = B0 / (2.0 * r * r);
 
-            double z = a1 * (a1 + p * z1) / d + s * u / t; ;
+            double z = a1 * (a1 + p * z1) / d + s * u / t;
             double aa = a2 * (a2 + p * z2) / h + s * x / w;
 
             B1 = aa - z;

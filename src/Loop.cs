@@ -287,7 +287,7 @@ namespace BiotSavart
             theText.Append("loops {\n");
             for (int i = 0; i < _loopInfoidArray.Count; i++)
             {
-                LoopInfoid li = (LoopInfoid)_loopInfoidArray[i];
+                LoopInfoid li = _loopInfoidArray[i];
                 theText.AppendFormat("	{{{{{0}}} {{{1}}} {{{2}}}}}\n", li.radius(), li.altitude(), li.winding());
             }
             theText.Append("}\n");
@@ -316,20 +316,20 @@ namespace BiotSavart
                 r_hat = testpoint.x / r;
                 theta_hat = testpoint.y / r;
             }
-            double a_sum = 0.0;
-            double B_par = 0.0, B_para_r = 0.0, B_para_z = 0.0;
-            double A_par = 0.0, A_para_r = 0.0, A_para_z = 0.0;
+            double A = 0.0;
+            double Br = 0.0, Bz = 0.0, dBrdr = 0.0;
+            double dBrdz = 0.0, dBzdr = 0.0, dBzdz = 0.0;
 
-            double a;
+            double A0;
             double wireDiameter = _wireDiameter.mksValue();
             rsq = wireDiameter * wireDiameter / 4.0;
             bool doParaxial = _paraxialEnabled && r <= _paraxialR.mksValue();
             {
-                double B_par0 = 0.0, B_para_r0 = 0.0, B_para_z0 = 0.0;
-                double A_par0 = 0.0, A_para_r0 = 0.0, A_para_z0 = 0.0;
+                double Br0 = 0.0, Bz0 = 0.0, dBrdr0 = 0.0;
+                double dBrdz0 = 0.0, dBzdr0 = 0.0, dBzdz0 = 0.0;
                 for (i = 0; i < _loopInfoidArray.Count; i++)
                 {
-                    LoopInfoid li = (LoopInfoid)_loopInfoidArray[i];
+                    LoopInfoid li = _loopInfoidArray[i];
                     double b = li.radius().mksValue();
                     double l = li.altitude().mksValue();
                     double w = li.winding();
@@ -337,38 +337,38 @@ namespace BiotSavart
                     {
                         if (doParaxial == true)
                         {
-                            Jackson.jf_loop_g(b, r, (z - l), out a, out B_par0, out B_para_r0, out B_para_z0, out A_par0, out A_para_r0, out A_para_z0);
-                            a *= 6.283185307179585e-07;
-                            B_par0 *= 6.283185307179585e-07;
-                            B_para_r0 *= 6.283185307179585e-07;
-                            B_para_z0 *= 6.283185307179585e-07;
-                            A_par0 *= 6.283185307179585e-07;
-                            A_para_r0 *= 6.283185307179585e-07;
-                            A_para_z0 *= 6.283185307179585e-07;
+                            Jackson.jf_loop_g(b, r, (z - l), out A0, out Br0, out Bz0, out dBrdr0, out dBrdz0, out dBzdr0, out dBzdz0);
+                            A0 *= 6.283185307179585e-07;
+                            Br0 *= 6.283185307179585e-07;
+                            Bz0 *= 6.283185307179585e-07;
+                            dBrdr0 *= 6.283185307179585e-07;
+                            dBrdz0 *= 6.283185307179585e-07;
+                            dBzdr0 *= 6.283185307179585e-07;
+                            dBzdz0 *= 6.283185307179585e-07;
                         }
                         else
                         {
-                            BLoop.b_loop_g(b, rsq, r, (z - l), out a, out B_par0, out B_para_r0, out B_para_z0, out A_par0, out A_para_r0, out A_para_z0);
+                            BLoop.b_loop_g(b, rsq, r, (z - l), out A0, out Br0, out Bz0, out dBrdr0, out dBrdz0, out dBzdr0, out dBzdz0);
                         }
 
-                        a *= w;
-                        B_par0 *= w;
-                        B_para_r0 *= w;
-                        B_para_z0 *= w;
-                        A_par0 *= w;
-                        A_para_r0 *= w;
-                        A_para_z0 *= w;
+                        A0 *= w;
+                        Br0 *= w;
+                        Bz0 *= w;
+                        dBrdr0 *= w;
+                        dBrdz0 *= w;
+                        dBzdr0 *= w;
+                        dBzdz0 *= w;
 
-                        a_sum += a;
-                        B_par += B_par0;
-                        B_para_r += B_para_r0;
-                        B_para_z += B_para_z0;
-                        A_par += A_par0;
-                        A_para_r += A_para_r0;
-                        A_para_z += A_para_z0;
+                        A += A0;
+                        Br += Br0;
+                        Bz += Bz0;
+                        dBrdr += dBrdr0;
+                        dBrdz += dBrdz0;
+                        dBzdr += dBzdr0;
+                        dBzdz += dBzdz0;
                     }
                 }
-                SolenoidalToCartesian(r_hat, theta_hat, a_sum, B_par, B_para_r, B_para_z, A_par, A_para_r, A_para_z, ref field);
+                SolenoidalToCartesian(r_hat, theta_hat, A, Br, Bz, dBrdr, dBrdz, dBzdr, dBzdz, ref field);
             }
         }
 
@@ -381,7 +381,7 @@ namespace BiotSavart
             double diameter = _wireDiameter.mksValue(), r0 = diameter / 2.0;
             for (i = 0; i < _loopInfoidArray.Count; i++)
             {
-                LoopInfoid li = (LoopInfoid)_loopInfoidArray[i];
+                LoopInfoid li = _loopInfoidArray[i];
                 double b = li.radius().mksValue();
                 double z = li.altitude().mksValue();
                 if (i == 0)
@@ -432,7 +432,7 @@ namespace BiotSavart
             base.drawUsingOpenGL();
             for (int i = 0; i < _loopInfoidArray.Count; i++)
             {
-                LoopInfoid li = (LoopInfoid)_loopInfoidArray[i];
+                LoopInfoid li = _loopInfoidArray[i];
                 double r = li.radius().mksValue();
                 double z = li.altitude().mksValue();
                 Gl.glPushMatrix();
@@ -482,7 +482,7 @@ namespace BiotSavart
             base.drawUsingOpenGL();
             for (i = 0; i < _loopInfoidArray.Count; i++)
             {
-                LoopInfoid li = (LoopInfoid)_loopInfoidArray[i];
+                LoopInfoid li = _loopInfoidArray[i];
                 Gl.glPushMatrix();
                 pUr.x = pUr.y = 0.0;
                 pUr.z = li.altitude().mksValue();
@@ -544,9 +544,9 @@ namespace BiotSavart
         {
             XYZ p;
             double radius, z, w;
-            double aOne;
-            double rotDelta, difVar, cosErr, sinErr, RDelta, IDelta;
-            int numPhi, numPhiSteps, iTheta, iPhi, nLoops, nPoints;
+            double phi0;
+            double rotDelta, RNext, cosStep, sinStep, RDelta, IDelta;
+            int numPhi, numPhiSteps, iLoop, iPhi, nLoops, nPoints;
 
             nLoops = _loopInfoidArray.Count;
             if (nLoops <= 0)
@@ -570,17 +570,17 @@ namespace BiotSavart
             _formPathDensity = new XYZ[nPoints];
 
             numPhi = 0;
-            for (iTheta = 0; iTheta < nLoops; iTheta++)
+            for (iLoop = 0; iLoop < nLoops; iLoop++)
             {
-                LoopInfoid li = (LoopInfoid)_loopInfoidArray[iTheta];
+                LoopInfoid li = _loopInfoidArray[iLoop];
                 radius = li.radius().mksValue();
                 z = li.altitude().mksValue();
                 w = li.winding();
-                aOne = 0.0;
-                double go_degrees = DEFAULT_phi1 ;
-                rotDelta = DTR * (go_degrees - aOne) / numPhiSteps;
-                cosErr = CMath.cos(rotDelta);
-                sinErr = CMath.sin(rotDelta);
+                phi0 = 0.0;
+                double phi1 = DEFAULT_phi1 ;
+                rotDelta = DTR * (phi1 - phi0) / numPhiSteps;
+                cosStep = CMath.cos(rotDelta);
+                sinStep = CMath.sin(rotDelta);
                 RDelta = 1;
                 IDelta = 0;
                 p.x = radius * RDelta;
@@ -590,15 +590,15 @@ namespace BiotSavart
                 {
                     if (iPhi > 0)
                     {
-                        difVar = cosErr * RDelta - sinErr * IDelta;
-                        IDelta = sinErr * RDelta + cosErr * IDelta;
+                        RNext = cosStep * RDelta - sinStep * IDelta;
+                        IDelta = sinStep * RDelta + cosStep * IDelta;
                     }
                     else
                     {
-                        difVar = 1.0;
+                        RNext = 1.0;
                         IDelta = 0.0;
                     }
-                    p.x = radius * difVar;
+                    p.x = radius * RNext;
                     p.y = radius * IDelta;
 
                     if (numPhi > nPoints - 1)
@@ -608,12 +608,12 @@ namespace BiotSavart
                     points[numPhi] = p;
                     double ww = radius * rotDelta * w;
                     _formPathDensity[numPhi].x = -IDelta * ww;
-                    _formPathDensity[numPhi].y = difVar * ww;
+                    _formPathDensity[numPhi].y = RNext * ww;
                     _formPathDensity[numPhi].z = 0.0;
 
                     numPhi++;
 
-                    RDelta = difVar;
+                    RDelta = RNext;
                 }
             }
             if (numPhi != nPoints)

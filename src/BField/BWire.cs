@@ -201,55 +201,55 @@ namespace BiotSavart.BField
             }
             else if (rPerpSq < wireRadiusSquared)
             {
-                double wireRadius;	// Temporary val
-                double p0p1202, p1p1202;		// -+sqrt( wirerad^2 - rperp^2 )
-                double r0p1202, r1p1202;		// distances at those limits
+                double wireRadiusCubed;	// Temporary val
+                double p0p, p1p;		// -+sqrt( wirerad^2 - rperp^2 )
+                double r0p, r1p;		// distances at those limits
                 double ib_pplus, ia_pplus;
                 double sp0, sp1;
 
-                p1p1202 = sqrt(wireRadiusSquared - rPerpSq);		// +sqrt( wirerad^2 - rperp^2 )
-                p0p1202 = -p1p1202;		// = -sqrt( wirerad^2 - rperp^2 )
-                r1p1202 = sqrt(wireRadiusSquared);
-                r0p1202 = r1p1202;
-                wireRadius = Math.Sqrt(wireRadiusSquared) * wireRadiusSquared;
+                p1p = sqrt(wireRadiusSquared - rPerpSq);		// +sqrt( wirerad^2 - rperp^2 )
+                p0p = -p1p;		// = -sqrt( wirerad^2 - rperp^2 )
+                r1p = sqrt(wireRadiusSquared);
+                r0p = r1p;
+                wireRadiusCubed = Math.Sqrt(wireRadiusSquared) * wireRadiusSquared;
 
                 // Clipped values
-                if (p0p1202 < parallel0)
+                if (p0p < parallel0)
                 {
-                    p0p1202 = parallel0;
-                    r0p1202 = r0;
+                    p0p = parallel0;
+                    r0p = r0;
                 }
-                if (p1p1202 < parallel0)
+                if (p1p < parallel0)
                 {
-                    p1p1202 = parallel0;
-                    r1p1202 = r0;
+                    p1p = parallel0;
+                    r1p = r0;
                 }
 
-                if (p0p1202 > parallel1)
+                if (p0p > parallel1)
                 {
-                    p0p1202 = parallel1;
-                    r0p1202 = r1;
+                    p0p = parallel1;
+                    r0p = r1;
                 }
-                if (p1p1202 > parallel1)
+                if (p1p > parallel1)
                 {
-                    p1p1202 = parallel1;
-                    r1p1202 = r1;
+                    p1p = parallel1;
+                    r1p = r1;
                 }
 
                 iaParallelBar = 0.0f;
                 ibParallelBar = 0.0f;
 
-                if (parallel0 < p0p1202)
+                if (parallel0 < p0p)
                 {
-                    ib_pplus = fabs(p0p1202) + r0p1202;
+                    ib_pplus = fabs(p0p) + r0p;
                     ia_pplus = fabs(parallel0) + r0;
-                    sp1 = (p0p1202 < 0.0) ? -1.0 : 1.0;
+                    sp1 = (p0p < 0.0) ? -1.0 : 1.0;
                     sp0 = (parallel0 < 0.0) ? -1.0 : 1.0;
 
                     if (rPerp != 0.0f)
                     {
                         iaParallelBar += sp1 * log(ib_pplus / rPerp) - sp0 * log(ia_pplus / rPerp);
-                        ibParallelBar += sp0 * (rPerp / (r0 * ia_pplus) - 1.0f / rPerp) - sp1 * (rPerp / (r0p1202 * ib_pplus) - 1.0f / rPerp);
+                        ibParallelBar += sp0 * (rPerp / (r0 * ia_pplus) - 1.0f / rPerp) - sp1 * (rPerp / (r0p * ib_pplus) - 1.0f / rPerp);
                     }
                     else
                     {
@@ -257,24 +257,24 @@ namespace BiotSavart.BField
                     }
                 }
 
-                if (p0p1202 < p1p1202)
+                if (p0p < p1p)
                 {
-                    iaParallelBar += ((3.0f * wireRadiusSquared - rPerpSq) * (p1p1202 - p0p1202)
-                        - p1p1202 * p1p1202 * p1p1202 / 3.0f + p0p1202 * p0p1202 * p0p1202 / 3.0f) / (2.0f * wireRadius);
-                    ibParallelBar += rPerp * (p1p1202 - p0p1202) / wireRadius;
+                    iaParallelBar += ((3.0f * wireRadiusSquared - rPerpSq) * (p1p - p0p)
+                        - p1p * p1p * p1p / 3.0f + p0p * p0p * p0p / 3.0f) / (2.0f * wireRadiusCubed);
+                    ibParallelBar += rPerp * (p1p - p0p) / wireRadiusCubed;
                 }
 
-                if (p1p1202 < parallel1)
+                if (p1p < parallel1)
                 {
                     absP1 = fabs(parallel1) + r1;
-                    absP0 = fabs(p1p1202) + r1p1202;
+                    absP0 = fabs(p1p) + r1p;
                     sp1 = (parallel1 < 0.0) ? -1.0 : 1.0;
-                    sp0 = (p1p1202 < 0.0) ? -1.0 : 1.0;
+                    sp0 = (p1p < 0.0) ? -1.0 : 1.0;
 
                     if (rPerp != 0.0f)
                     {
                         iaParallelBar += sp1 * log(absP1 / rPerp) - sp0 * log(absP0 / rPerp);
-                        ibParallelBar += sp0 * (rPerp / (r1p1202 * absP0) - 1.0f / rPerp) - sp1 * (rPerp / (r1 * absP1) - 1.0f / rPerp);
+                        ibParallelBar += sp0 * (rPerp / (r1p * absP0) - 1.0f / rPerp) - sp1 * (rPerp / (r1 * absP1) - 1.0f / rPerp);
                     }
                     else
                     {
@@ -472,7 +472,7 @@ namespace BiotSavart.BField
             }
 
             double x = sqrt(wireRadiusSquared);
-            double A, B, s0wu, a1wu, a0vw;
+            double A, B, Cuv, Cvu, Cvw;
 
             if (uLenSq < wireRadiusSquared && s0 < x && s1 > -x)
             {				// only when internal to wire
@@ -506,22 +506,22 @@ namespace BiotSavart.BField
                     a0p = r1;
                 }
 
-                double A_s, B_s, s0wu_s, a1wu_s, a0vw_s;
+                double A_s, B_s, Cuv_s, Cvu_s, Cvw_s;
 
                 A = 0.0f;
                 B = 0.0f;
-                s0wu = 0.0f;
-                a1wu = 0.0f;
-                a0vw = 0.0f;
+                Cuv = 0.0f;
+                Cvu = 0.0f;
+                Cvw = 0.0f;
 
                 if (s0 < s0p)
                 {
-                    b_segment_uvw(s0, r0, s0p, a1p, uLen, out A_s, out B_s, out s0wu_s, out a1wu_s, out a0vw_s);
+                    b_segment_uvw(s0, r0, s0p, a1p, uLen, out A_s, out B_s, out Cuv_s, out Cvu_s, out Cvw_s);
                     A += A_s;
                     B += B_s;
-                    s0wu += s0wu_s;
-                    a1wu += a1wu_s;
-                    a0vw += a0vw_s;
+                    Cuv += Cuv_s;
+                    Cvu += Cvu_s;
+                    Cvw += Cvw_s;
                 }
 
                 // over this region, r_perp is constant, varying s
@@ -531,24 +531,24 @@ namespace BiotSavart.BField
                     A += ((3.0f * wireRadiusSquared - uLenSq) * (s1p - s0p) - s1p * s1p * s1p / 3.0f + s0p * s0p * s0p / 3.0f) / (2.0f * alpha);
                     double gamma = (s1p - s0p) / alpha; // Temporary
                     B += uLen * gamma;
-                    s0wu -= gamma;
-                    a1wu += gamma;
+                    Cuv -= gamma;
+                    Cvu += gamma;
                 }
 
                 if (s1p < s1)
                 {
-                    b_segment_uvw(s1p, a0p, s1, r1, uLen, out A_s, out B_s, out s0wu_s, out a1wu_s, out a0vw_s);
+                    b_segment_uvw(s1p, a0p, s1, r1, uLen, out A_s, out B_s, out Cuv_s, out Cvu_s, out Cvw_s);
                     A += A_s;
                     B += B_s;
-                    s0wu += s0wu_s;
-                    a1wu += a1wu_s;
-                    a0vw += a0vw_s;
+                    Cuv += Cuv_s;
+                    Cvu += Cvu_s;
+                    Cvw += Cvw_s;
                 }
             }
             else
             {				// rperp > wireRadius, or we're above or below the wire's extent (fast path)
 
-                b_segment_uvw(s0, r0, s1, r1, uLen, out A, out B, out s0wu, out a1wu, out a0vw);
+                b_segment_uvw(s0, r0, s1, r1, uLen, out A, out B, out Cuv, out Cvu, out Cvw);
 
             }
 
@@ -556,9 +556,9 @@ namespace BiotSavart.BField
             #region scale
             A *= MU0_OVER_4PI;
             B *= MU0_OVER_4PI;
-            s0wu *= MU0_OVER_4PI;
-            a1wu *= MU0_OVER_4PI;
-            a0vw *= MU0_OVER_4PI;
+            Cuv *= MU0_OVER_4PI;
+            Cvu *= MU0_OVER_4PI;
+            Cvw *= MU0_OVER_4PI;
             #endregion
 
             #region Fields
@@ -570,15 +570,15 @@ namespace BiotSavart.BField
             vB.y = B * vv.y;
             vB.z = B * vv.z;
 
-            gradB.xx = vu.x * vv.x * s0wu + vv.x * (vu.x * a1wu + vs.x * a0vw);
-            gradB.xy = vu.x * vv.y * s0wu + vv.x * (vu.y * a1wu + vs.y * a0vw);
-            gradB.xz = vu.x * vv.z * s0wu + vv.x * (vu.z * a1wu + vs.z * a0vw);
-            gradB.yx = vu.y * vv.x * s0wu + vv.y * (vu.x * a1wu + vs.x * a0vw);
-            gradB.yy = vu.y * vv.y * s0wu + vv.y * (vu.y * a1wu + vs.y * a0vw);
-            gradB.yz = vu.y * vv.z * s0wu + vv.y * (vu.z * a1wu + vs.z * a0vw);
-            gradB.zx = vu.z * vv.x * s0wu + vv.z * (vu.x * a1wu + vs.x * a0vw);
-            gradB.zy = vu.z * vv.y * s0wu + vv.z * (vu.y * a1wu + vs.y * a0vw);
-            gradB.zz = vu.z * vv.z * s0wu + vv.z * (vu.z * a1wu + vs.z * a0vw);
+            gradB.xx = vu.x * vv.x * Cuv + vv.x * (vu.x * Cvu + vs.x * Cvw);
+            gradB.xy = vu.x * vv.y * Cuv + vv.x * (vu.y * Cvu + vs.y * Cvw);
+            gradB.xz = vu.x * vv.z * Cuv + vv.x * (vu.z * Cvu + vs.z * Cvw);
+            gradB.yx = vu.y * vv.x * Cuv + vv.y * (vu.x * Cvu + vs.x * Cvw);
+            gradB.yy = vu.y * vv.y * Cuv + vv.y * (vu.y * Cvu + vs.y * Cvw);
+            gradB.yz = vu.y * vv.z * Cuv + vv.y * (vu.z * Cvu + vs.z * Cvw);
+            gradB.zx = vu.z * vv.x * Cuv + vv.z * (vu.x * Cvu + vs.x * Cvw);
+            gradB.zy = vu.z * vv.y * Cuv + vv.z * (vu.y * Cvu + vs.y * Cvw);
+            gradB.zz = vu.z * vv.z * Cuv + vv.z * (vu.z * Cvu + vs.z * Cvw);
             #endregion
         }
         #endregion
