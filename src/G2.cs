@@ -127,7 +127,7 @@ public class G2 {
   }
 
   public double viewport_aspect_ratio() {
-    return (double)_viewdy / (double)_viewdx;
+    return _viewdy / _viewdx;
   }
 
   public void frame(int left, int right, int top, int bottom) {
@@ -242,9 +242,9 @@ public class G2 {
   }
 
   public void extents(out double xmin, out double xmax, out double ymin, out double ymax) {
-    xmin = _xmin;;
-    xmax = _xmax;;
-    ymin = _ymin;;
+    xmin = _xmin;
+    xmax = _xmax;
+    ymin = _ymin;
     ymax = _ymax;
   }
 
@@ -435,10 +435,10 @@ public class G2 {
         break;
         case PolyState.Start:
         if (_theta >= 0.0) {
-          n = (int)(_theta / 3.141592653589793 + 0.5);
+          n = (int)(_theta / Math.PI + 0.5);
         } else {
-          n = -(int)(0.5 - _theta / 3.141592653589793);
-        };
+          n = -(int)(0.5 - _theta / Math.PI);
+        }
         if (n > 0) {
           bool oldclip;
           /// 
@@ -685,7 +685,7 @@ public class G2 {
     if (_stack == null) {
       return;
     }
-    g2stack cur = _stack;;
+    g2stack cur = _stack;
     x_ = cur.m11 * x + cur.m12 * y + cur.m13;
     y_ = cur.m21 * x + cur.m22 * y + cur.m23;
     x = x_;
@@ -699,7 +699,7 @@ public class G2 {
     if (_stack == null) {
       return;
     }
-    g2stack cur = _stack;;
+    g2stack cur = _stack;
     det = cur.m11 * cur.m22 - cur.m12 * cur.m21;
     x -= cur.m13;
     y -= cur.m23;
@@ -712,8 +712,8 @@ public class G2 {
   public bool resolve(double viewX, double viewY, out double x, out double y) {
     bool r;
     x = y = 0.0;
-    x = (double)(viewX - _viewx) / (double)_viewdx;
-    y = (double)(viewY - _viewy) / (double)_viewdy;
+    x = (viewX - _viewx) / _viewdx;
+    y = (viewY - _viewy) / _viewdy;
     r = x > 0.0 && x < 1.0 && y > 0.0 && y < 1.0;
     if (_pinresolve) {
       if (x < 0.0) {
@@ -734,7 +734,7 @@ public class G2 {
   }
 
   public double frame_pixels_x() {
-    return (double)_right - (double)_left;
+    return _right - _left;
   }
 
   public double frame_pixels_y() {
@@ -742,7 +742,7 @@ public class G2 {
   }
 
   public double pixel() {
-    double x0 = _clipxl + (_clipxr - _clipxl) / (double)_viewdx;
+    double x0 = _clipxl + (_clipxr - _clipxl) / _viewdx;
     double y0 = _clipyb;
     itransform(ref x0, ref y0);
     double x1 = _clipxl;
@@ -777,7 +777,7 @@ public class G2 {
         _graphics.DrawLine(_pen, (float)lastX, (float)lastY, (float)x, (float)y);
       }
     } else {
-      phase = 0;;
+      phase = 0;
     }
     lastX = x;
     lastY = y;

@@ -752,7 +752,7 @@ namespace BiotSavart {
                     for (i = 1; i < _nx; i++) {
                         if (Zenrerix.Abort.CheckAbort())
                             return;
-                        // index of point on (-, -, -) of subphrenum
+                        // index of point on (-, -, -) of cell
                         int ijk = ((i - 1) + _nx * (j - 1)
                                 + (_nx * _ny) * (k - 1));
                         // index of adjacent point on (+, -, -)
@@ -770,7 +770,7 @@ namespace BiotSavart {
                         // index of adjacent point on (+, +, +)
                         int ijkpipjpk = ijkpjpk + 1;
 
-                        // coordinates of points in phrenum
+                        // coordinates of points in the cell
                         double x0 = _x0 + (i - 1) * dx;
                         double y0 = _y0 + (j - 1) * dy;
                         double z0 = _z0 + (k - 1) * dz;
@@ -778,7 +778,7 @@ namespace BiotSavart {
                         double y1 = y0 + dy;
                         double z1 = z0 + dz;
 
-                        // (x, y, z) coordinates of subphrenum points in
+                        // (x, y, z) coordinates of cell points in
                         // same order as v
                         x[0] = x0;
                         y[0] = y0;
@@ -822,9 +822,9 @@ namespace BiotSavart {
                         v[6] = _phi[ijkpjpk];
                         v[7] = _phi[ijkpipjpk];
                         
-                        // decompose subphrenum into tetrahedrons, each of 
-                        // which is specified with indices into the subphrenum 
-                        // (x, y, z, v) arrays.  Each subphrenum is split into 
+                        // decompose cell into tetrahedrons, each of 
+                        // which is specified with indices into the cell 
+                        // (x, y, z, v) arrays.  Each cell is split into 
                         // 5 tetrahedrons.
 
                         // Cases:
@@ -952,7 +952,7 @@ namespace BiotSavart {
             }
             if (nPlus == 1) {
                 if (plusIndices[0] == 0) {
-                    // 0 is the sole plus subphrenum coordinate
+                    // 0 is the sole plus cell coordinate
                     connections = 3;
                     // minus indices pair into edges that connect to plus vertex 0
                     pairs[0,0] = 0;
@@ -963,7 +963,7 @@ namespace BiotSavart {
                     pairs[2,1] = 3;
                 }
                 else if (plusIndices[0] == 1) {
-                    // 1 is the sole plus subphrenum coordinate
+                    // 1 is the sole plus cell coordinate
                     connections = 3;
                     // minus indices pair into edges that connect to plus vertex 1
                     pairs[0,0] = 1;
@@ -974,7 +974,7 @@ namespace BiotSavart {
                     pairs[2,1] = 2;
                 }
                 else if (plusIndices[0] == 2) {
-                    // 2 is the sole plus subphrenum coordinate
+                    // 2 is the sole plus cell coordinate
                     connections = 3;
                     // minus indices pair into edges that connect to plus vertex 2
                     pairs[0,0] = 2;
@@ -985,7 +985,7 @@ namespace BiotSavart {
                     pairs[2,1] = 3;
                 }
                 else if (plusIndices[0] == 3) {
-                    // 3 is the sole plus subphrenum coordinate
+                    // 3 is the sole plus cell coordinate
                     connections = 3;
                     // minus indices pair into edges that connect to plus vertex 3
                     pairs[0,0] = 3;
@@ -1002,11 +1002,11 @@ namespace BiotSavart {
             else if (nPlus == 2) {
                 if (plusIndices[0] == 0) {
                     if (plusIndices[1] == 1) {
-                        // 0 and 1 is the plus subphrenum coordinates
+                        // 0 and 1 is the plus cell coordinates
                         connections = 4;
                         // minus indices pair into edges that connect to plus
                         //  vertices 0 and 1
-                        //  2 and 3 is the minus subphrenum coordinates
+                        //  2 and 3 is the minus cell coordinates
                         pairs[0,0] = 0;
                         pairs[0,1] = 2;
                         pairs[1,0] = 0;
@@ -1017,10 +1017,10 @@ namespace BiotSavart {
                         pairs[3,1] = 2;
                     }
                     else if (plusIndices[1] == 2) {
-                        // 0 and 2 is the plus subphrenum coordinates
+                        // 0 and 2 is the plus cell coordinates
                         connections = 4;
                         // minus indices pair into edges that connect to plus
-                        // 1 and 3 is the minus subphrenum coordinates
+                        // 1 and 3 is the minus cell coordinates
                         pairs[0,0] = 0;
                         pairs[0,1] = 3;
                         pairs[1,0] = 0;
@@ -1031,11 +1031,11 @@ namespace BiotSavart {
                         pairs[3,1] = 3;
                     }
                     else if (plusIndices[1] == 3) {
-                        // 0 and 3 is the plus subphrenum coordinates
+                        // 0 and 3 is the plus cell coordinates
                         connections = 4;
                         // minus indices pair into edges that connect to plus
                         // vertices 0 and 3
-                        // 1 and 2 is the minus subphrenum coordinates
+                        // 1 and 2 is the minus cell coordinates
                         pairs[0,0] = 0;
                         pairs[0,1] = 1;
                         pairs[1,0] = 0;
@@ -1051,11 +1051,11 @@ namespace BiotSavart {
                 }
                 else if (plusIndices[0] == 1) {
                     if (plusIndices[1] == 2) {
-                        // 1 and 2 is the plus subphrenum coordinates
+                        // 1 and 2 is the plus cell coordinates
                         connections = 4;
                         // minus indices pair into edges that connect to plus
                         // vertices 1 and 2
-                        // 0 and 3 is the minus subphrenum coordinates
+                        // 0 and 3 is the minus cell coordinates
                         pairs[0,0] = 1;
                         pairs[0,1] = 0;
                         pairs[1,0] = 1;
@@ -1066,11 +1066,11 @@ namespace BiotSavart {
                         pairs[3,1] = 0;
                     }
                     else if (plusIndices[1] == 3) {
-                        // 1 and 3 is the plus subphrenum coordinates
+                        // 1 and 3 is the plus cell coordinates
                         connections = 4;
                         // minus indices pair into edges that connect to plus
                         // vertices 1 and 3
-                        // 2 and 0 is the minus subphrenum coordinates
+                        // 2 and 0 is the minus cell coordinates
                         pairs[0,0] = 1;
                         pairs[0,1] = 2;
                         pairs[1,0] = 1;
@@ -1086,11 +1086,11 @@ namespace BiotSavart {
                 }
                 else if (plusIndices[0] == 2) {
                     if (plusIndices[1] == 3) {
-                        // 2 and 3 is the plus subphrenum coordinates
+                        // 2 and 3 is the plus cell coordinates
                         connections = 4;
                         // minus indices pair into edges that connect to plus
                         // vertices 2 and 3
-                        // 0 and 1 is the minus subphrenum coordinates
+                        // 0 and 1 is the minus cell coordinates
                         pairs[0,0] = 2;
                         pairs[0,1] = 0;
                         pairs[1,0] = 2;

@@ -10,7 +10,7 @@ public class ZoomPlotView : ZoomView
     protected bool _useShadedZoomRect;
 
     protected G2 _g2;
-    protected PRILEZA _prileza;
+    protected Plotter _plotter;
 
     protected bool _zoomedToFit;
 
@@ -23,12 +23,12 @@ public class ZoomPlotView : ZoomView
         InitializeComponent();
 
         _g2 = new G2();
-        _prileza = new PRILEZA(_g2);
+        _plotter = new Plotter(_g2);
 
 
         _enabled = true;
 
-        _mouseMode = 1;
+        _mouseMode = kMouseModeZoom;
 
         _useShadedZoomRect = true;
 
@@ -88,9 +88,9 @@ public class ZoomPlotView : ZoomView
         _zoomedToFit = true;
     }
 
-    protected void myPropertySetter( object o, PRILEZA prileza)
+    protected void myPropertySetter( object o, Plotter plotter)
     {
-        G2 ags = prileza.g2();
+        G2 ags = plotter.g2();
 
         if (o is Color)
         {
@@ -116,29 +116,29 @@ public class ZoomPlotView : ZoomView
 
             if (pd.ContainsKey("drawAsDots"))
             {
-                _prileza.setDrawAsDots((bool)pd["drawAsDots"]);
+                _plotter.setDrawAsDots((bool)pd["drawAsDots"]);
             }
             else
             {
-                _prileza.setDrawAsDots(false);
+                _plotter.setDrawAsDots(false);
             }
 
             if (pd.ContainsKey("drawAsSquares"))
             {
-                _prileza.setDrawAsSquares((bool)pd["drawAsSquares"]);
+                _plotter.setDrawAsSquares((bool)pd["drawAsSquares"]);
             }
             else
             {
-                _prileza.setDrawAsSquares(false);
+                _plotter.setDrawAsSquares(false);
             }
 
             if (pd.ContainsKey("dotSize"))
             {
-                _prileza.setDotSize((double)pd["dotSize"]);
+                _plotter.setDotSize((double)pd["dotSize"]);
             }
             else
             {
-                _prileza.setDotSize(3);
+                _plotter.setDotSize(3);
             }
         }
   }
@@ -191,11 +191,11 @@ public class ZoomPlotView : ZoomView
             double maxX = zoomRect.origin.x + zoomRect.size.width;
             double maxY = zoomRect.origin.y + zoomRect.size.height;
 
-            _prileza.restoreDataCoordinateSystem();
+            _plotter.restoreDataCoordinateSystem();
 
             double left, bottom, right, top;
-            _prileza.encode(minX, minY, out left, out bottom);
-            _prileza.encode(maxX, maxY, out right, out top);
+            _plotter.encode(minX, minY, out left, out bottom);
+            _plotter.encode(maxX, maxY, out right, out top);
 
             double temp;
             if( right < left)
@@ -238,7 +238,7 @@ public class ZoomPlotView : ZoomView
         bool drawTestPattern = true;
         bool drawZeroLines = false;
 
-        _prileza = new PRILEZA(_g2);
+        _plotter = new Plotter(_g2);
 
         if (plotDictionary.ContainsKey("drawZeroLines"))
         {
@@ -247,7 +247,7 @@ public class ZoomPlotView : ZoomView
 
         if (drawZeroLines)
         {
-            _prileza.setGridf(2);
+            _plotter.setGridf(2);
         }
 
         if (plotDictionary.ContainsKey("drawTestPattern"))
@@ -277,8 +277,8 @@ public class ZoomPlotView : ZoomView
                 y2[i] = Math.Sin(v);
             }
 
-            _prileza.addCurve(maxPointCount, x, y1, Color.Red);
-            _prileza.addCurve(maxPointCount, x, y2, Color.Green);
+            _plotter.addCurve(maxPointCount, x, y1, Color.Red);
+            _plotter.addCurve(maxPointCount, x, y2, Color.Green);
         }
         else if (curveDictionaries != null)
         {
@@ -289,77 +289,77 @@ public class ZoomPlotView : ZoomView
                     double[] xSeries = (double[])curveDictionary["xSeries"];
                     double[] ySeries = (double[])curveDictionary["ySeries"];
 
-                    _prileza.addCurve(xSeries.GetLength(0), xSeries, ySeries, curveDictionary);
+                    _plotter.addCurve(xSeries.GetLength(0), xSeries, ySeries, curveDictionary);
                 }
             }
         }
 
-        _prileza.setPropertySetter(new PRILEZA.PropertySetter(myPropertySetter));
+        _plotter.setPropertySetter(new Plotter.PropertySetter(myPropertySetter));
 
         _g2.dash(0);
 
         if (plotDictionary.ContainsKey("scaleOnlyExpands"))
         {
-            _prileza.scaleOnlyExpands((bool)plotDictionary["scaleOnlyExpands"]);
+            _plotter.scaleOnlyExpands((bool)plotDictionary["scaleOnlyExpands"]);
         }
 
         // equalAxis means that the iso lines in the data space will appear at a 45 degree angle
         // to the edge of the graph
         if (plotDictionary.ContainsKey("equalAxis"))
         {
-            _prileza.setSquaref((bool)plotDictionary["equalAxis"]);
+            _plotter.setSquaref((bool)plotDictionary["equalAxis"]);
         }
 
         // isotropic means that the vertical and horizontal data increments will appear the
         // same length in the graph
         if (plotDictionary.ContainsKey("isotropic"))
         {
-            _prileza.setIsotropic((bool)plotDictionary["isotropic"]);
+            _plotter.setIsotropic((bool)plotDictionary["isotropic"]);
         }
 
         if (plotDictionary.ContainsKey("plotTight"))
         {
             bool tight = (bool)plotDictionary["plotTight"];
-            _prileza.xmintight(tight);
-            _prileza.xmaxtight(tight);
-            _prileza.ymintight(tight);
-            _prileza.ymaxtight(tight);
+            _plotter.xmintight(tight);
+            _plotter.xmaxtight(tight);
+            _plotter.ymintight(tight);
+            _plotter.ymaxtight(tight);
         }
 
         if (plotDictionary.ContainsKey("xTight"))
         {
             bool tight = (bool)plotDictionary["xTight"];
-            _prileza.xmintight(tight);
-            _prileza.xmaxtight(tight);
+            _plotter.xmintight(tight);
+            _plotter.xmaxtight(tight);
         }
 
         if (plotDictionary.ContainsKey("yTight"))
         {
             bool tight = (bool)plotDictionary["yTight"];
-            _prileza.ymintight(tight);
-            _prileza.ymaxtight(tight);
+            _plotter.ymintight(tight);
+            _plotter.ymaxtight(tight);
         }
 
         if (plotDictionary.ContainsKey("xMin"))
         {
-            _prileza.xmin((double)plotDictionary["xMin"]);
+            _plotter.xmin((double)plotDictionary["xMin"]);
         }
         if (plotDictionary.ContainsKey("xMax"))
         {
-            _prileza.xmax((double)plotDictionary["xMax"]);
+            _plotter.xmax((double)plotDictionary["xMax"]);
         }
         if (plotDictionary.ContainsKey("yMin"))
         {
-            _prileza.ymin((double)plotDictionary["yMin"]);
+            _plotter.ymin((double)plotDictionary["yMin"]);
         }
         if (plotDictionary.ContainsKey("yMax"))
         {
-            _prileza.ymax((double)plotDictionary["yMax"]);
+            _plotter.ymax((double)plotDictionary["yMax"]);
         }
 
         try
         {
-            _prileza.plot();
+            _plotter.plot();
         }
         catch
         {
@@ -387,16 +387,16 @@ public class ZoomPlotView : ZoomView
         {
             yLabel = (string) plotDictionary["yLabel"];
         }
-        _prileza.drawTitle( title, xLabel, yLabel);
+        _plotter.drawTitle( title, xLabel, yLabel);
 
         if (_zoomedToFit)
         {
-            _prileza.getRange( out _xMin, out _xMax, out _yMin, out _yMax);
+            _plotter.getRange( out _xMin, out _xMax, out _yMin, out _yMax);
             updateWindowUserCoordinates();
         }
 
         double currentXMin, currentXMax, currentYMin, currentYMax;
-        _prileza.getRange(out currentXMin, out currentXMax, out currentYMin, out currentYMax);
+        _plotter.getRange(out currentXMin, out currentXMax, out currentYMin, out currentYMax);
 
         Hashtable d = new Hashtable();
         d["xMin"] = currentXMin;
@@ -405,7 +405,7 @@ public class ZoomPlotView : ZoomView
         d["yMax"] = currentYMax;
         setFeedbackDictionary(d);
 
-        _prileza.getDataRange( out _xMinMin, out _xMaxMax, out _yMinMin, out _yMaxMax);
+        _plotter.getDataRange( out _xMinMin, out _xMaxMax, out _yMinMin, out _yMaxMax);
 
         if (_plotDoneDelegate != null)
         {
@@ -415,11 +415,11 @@ public class ZoomPlotView : ZoomView
 
     public override NSPoint userPointForViewPoint(NSPoint p)
     {
-        _prileza.restoreDataCoordinateSystem();
+        _plotter.restoreDataCoordinateSystem();
 
         double resolvedX, resolvedY;
 
-        _prileza.resolve( p.x, p.y, out resolvedX, out resolvedY);
+        _plotter.resolve( p.x, p.y, out resolvedX, out resolvedY);
 
         NSPoint resolved;
         resolved.x = resolvedX;
@@ -432,12 +432,12 @@ public class ZoomPlotView : ZoomView
     {
         Extents e = new Extents();
 
-        if (_prileza == null)
+        if (_plotter == null)
         {
             return base.extents();
         }
 
-        _prileza.getDataRange(out e.xMin, out e.xMax, out e.yMin, out e.yMax);
+        _plotter.getDataRange(out e.xMin, out e.xMax, out e.yMin, out e.yMax);
         e.zMax = 1.0;
 
         if (e.isZeroVolume())

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-public class PRILEZA {
+public class Plotter {
 
    static double EPS = 1.0E-35;
 
@@ -10,7 +10,7 @@ public class PRILEZA {
       public double[] x;
       public double[] y;
       public Object b;
-      public PRILEZA.Curve next;
+      public Plotter.Curve next;
    };
    public enum AxisType { Linear, Log };
    public enum AxisDirection { X, Y };
@@ -42,7 +42,7 @@ public class PRILEZA {
    private double _quasi3d_increment;
    private double _sx,_sy; // size of largest characters
 
-   public delegate void PropertySetter(Object b,PRILEZA prileza);
+   public delegate void PropertySetter(Object b,Plotter plotter);
    public delegate string CurveNameCallback(Object b);
    private PropertySetter _propertySetter;
    private CurveNameCallback _curveNameCallback;
@@ -80,7 +80,7 @@ public class PRILEZA {
    public bool quasi3d() { return _quasi3d; }
    public bool drawAsDots() { return _drawAsDots; }
 
-   public PRILEZA(G2 g2) {
+   public Plotter(G2 g2) {
       _g2 = g2;
       _quasi3d=false;
       _quasi3d_increment=0;
@@ -111,7 +111,7 @@ public class PRILEZA {
       axis_viewport_ymin=0.2;
       axis_viewport_ymax=0.9;
    }
-   ~PRILEZA() {
+   ~Plotter() {
       freeCurves();
    }
    public void setPropertySetter(PropertySetter f) {
@@ -188,7 +188,7 @@ public class PRILEZA {
       _yd.tight_b=flag;
    }
    public void addCurve(int n,double[] x, double[] y,Object b) {
-      PRILEZA.Curve p = new PRILEZA.Curve();
+      Plotter.Curve p = new Plotter.Curve();
       p.n = n;
       p.x = x;
       p.y = y;
@@ -288,7 +288,7 @@ public class PRILEZA {
          initializeDataLimits(ref yd_scale);
       }
 
-      PRILEZA.Curve cur;
+      Plotter.Curve cur;
       for(cur = _curveList; cur != null; cur = cur.next) {
          updateDataLimits(ref xd_scale,cur.n, cur.x);
       }
@@ -1116,7 +1116,7 @@ public class PRILEZA {
             drawStringWindows(label,alignH,alignV,x,y,sx,sy,theta, textConflictResponse);
         }
     }
-    /* allow an object to be stored in a PRILEZAPlotObject.  It can be used
+    /* allow an object to be stored in a plot object.  It can be used
     *  by the callback routines in the main program to allow a C++ object
     * to behave as s C object.  This allows the program to circumvent the
     * API limitation preventing C++ namespaces from being compliant with
@@ -1242,7 +1242,7 @@ public class PRILEZA {
         public double width;
         public double height;
     }
-    /* prileza handling of stack */
+    /* plotter handling of stack */
     public void push_graphics_state() {
         _g2.PushGraphicsState();
     }

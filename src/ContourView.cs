@@ -54,23 +54,23 @@ public override void drawGraph(Hashtable plotDictionary)
 
     if (!_zoomedToFit)
     {
-        _prileza.xmin(_xMin);
-        _prileza.xmax(_xMax);
-        _prileza.ymin(_yMin);
-        _prileza.ymax(_yMax);
+        _plotter.xmin(_xMin);
+        _plotter.xmax(_xMax);
+        _plotter.ymin(_yMin);
+        _plotter.ymax(_yMax);
     }
     else
     {
 	Extents e = extents();
-	_prileza.xmin(e.xMin);
-	_prileza.xmax(e.xMax);
-	_prileza.ymin(e.yMin);
-	_prileza.ymax(e.yMax);
+	_plotter.xmin(e.xMin);
+	_plotter.xmax(e.xMax);
+	_plotter.ymin(e.yMin);
+	_plotter.ymax(e.yMax);
     }
 
     try
     {
-        _prileza.plot();
+        _plotter.plot();
     }
     catch
     {
@@ -79,16 +79,16 @@ public override void drawGraph(Hashtable plotDictionary)
     string title = (string)plotDictionary["title"];
     string xLabel = (string)plotDictionary["xLabel"];
     string yLabel = (string)plotDictionary["yLabel"];
-    _prileza.drawTitle(title, xLabel, yLabel);
+    _plotter.drawTitle(title, xLabel, yLabel);
     
     // make the contour clip itself to the data rectangle.
-	_prileza.restoreDataCoordinateSystem();
+	_plotter.restoreDataCoordinateSystem();
 	_g2.clip(true);
 
 	contour.draw(_g2);
-    _prileza.drawAxes();
+    _plotter.drawAxes();
 
-    _prileza.getRange(out _xMin, out _xMax, out _yMin, out _yMax);
+    _plotter.getRange(out _xMin, out _xMax, out _yMin, out _yMax);
     updateWindowUserCoordinates();
 }
 
@@ -194,7 +194,7 @@ private void ContourView_KeyUp(object sender, System.Windows.Forms.KeyEventArgs 
 
 public override void mouseModeStress()
 {
-    if (_mouseMode == 0)
+    if (_mouseMode == kMouseModeSelect)
     {
         setPointOfInterestDescription("");
         return;

@@ -424,8 +424,8 @@ public class ZoomView : DragoutImageView {
 
         if (r.size.width == 0.0 || r.size.height == 0.0) { return; }
 
-        double zz1 = r.origin.x, zz2 = zz1 + r.size.width;
-        double zzz1 = r.origin.y, zzz2 = zzz1 + r.size.height;
+        double x1 = r.origin.x, x2 = x1 + r.size.width;
+        double y1 = r.origin.y, y2 = y1 + r.size.height;
 
         double h;
         if (zoomOut)  {
@@ -434,8 +434,8 @@ public class ZoomView : DragoutImageView {
 
             oxMid = 0.5 * (_xMax + _xMin); oyMid = 0.5 * (_yMax + _yMin);
             oxRange = _xMax - _xMin; oyRange = _yMax - _yMin;
-            zxMid = 0.5 * (zz1 + zz2); zyMid = 0.5 * (zzz1 + zzz2);
-            zxRange = zz2 - zz1; zyRange = zzz2 - zzz1;
+            zxMid = 0.5 * (x1 + x2); zyMid = 0.5 * (y1 + y2);
+            zxRange = x2 - x1; zyRange = y2 - y1;
 
             if (oxRange == 0.0 || oyRange == 0.0 || zxRange == 0.0 || zyRange == 0.0) {
                 return;
@@ -451,8 +451,8 @@ public class ZoomView : DragoutImageView {
             _yMax = oyMid + h1 * (_yMax - zyMid);
         }
         else {
-            _xMin = zz1; _xMax = zz2;
-            _yMin = zzz1; _yMax = zzz2;
+            _xMin = x1; _xMax = x2;
+            _yMin = y1; _yMax = y2;
         }
 
         double xxMin, xxMax, yyMin, yyMax;
@@ -468,17 +468,17 @@ public class ZoomView : DragoutImageView {
         double xMid, xRange, yMid, yRange;
         xMid = 0.5 * (xxMin + xxMax);
         xRange = xxMax - xMid;
-        h = _xMax - xMid; if ((double)h > xRange) xRange = h;
-        h = xMid - _xMin; if ((double)h > xRange) xRange = h;
-        h = xMid - xxMin; if ((double)h > xRange) xRange = h;
+        h = _xMax - xMid; if (h > xRange) xRange = h;
+        h = xMid - _xMin; if (h > xRange) xRange = h;
+        h = xMid - xxMin; if (h > xRange) xRange = h;
         _xMinMin = xMid - xRange;
         _xMaxMax = xMid + xRange;
 
         yMid = 0.5 * (yyMin + yyMax);
         yRange = yyMax - yMid;
-        h = _yMax - yMid; if ((double)h > yRange) yRange = h;
-        h = yMid - _yMin; if ((double)h > yRange) yRange = h;
-        h = yMid - yyMin; if ((double)h > yRange) yRange = h;
+        h = _yMax - yMid; if (h > yRange) yRange = h;
+        h = yMid - _yMin; if (h > yRange) yRange = h;
+        h = yMid - yyMin; if (h > yRange) yRange = h;
         _yMinMin = yMid - yRange;
         _yMaxMax = yMid + yRange;
 

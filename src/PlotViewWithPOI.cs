@@ -62,7 +62,7 @@ public class PlotViewWithPOI : ZoomPlotView {
 		}
 	}
 	public override void mouseModeStress() {
-		if (_mouseMode == 0) {
+		if (_mouseMode == kMouseModeSelect) {
 			resetCurveAndPointOfInterest();
 			setNeedsDisplay(true);
 		} else {
@@ -104,8 +104,8 @@ public class PlotViewWithPOI : ZoomPlotView {
 						double[] xSeries = (double[]) curveDictionary["xSeries"];
 						double[] ySeries = (double[]) curveDictionary["ySeries"];
 						if (indexOfPointOfInterest < xSeries.Length) {
-							double x = (double) xSeries[indexOfPointOfInterest];
-							double y = (double) ySeries[indexOfPointOfInterest];
+							double x = xSeries[indexOfPointOfInterest];
+							double y = ySeries[indexOfPointOfInterest];
 							String s = xLabel + " = " + x.ToString("E") + ", " + curveName + " = " + y.ToString("E");
 							setPointOfInterestDescription(s);
 						} else {
@@ -144,7 +144,7 @@ public class PlotViewWithPOI : ZoomPlotView {
 
 	// MARK: ---------------POI Plot and Point Manipulation -----------------
 	public void plotPointOfInterestWithCurves(ArrayList curves) {
-		_prileza.restoreDataCoordinateSystem();
+		_plotter.restoreDataCoordinateSystem();
 		if ((indexOfCurveOfInterest != NSNotFound) && (indexOfPointOfInterest != NSNotFound)) {
 			// the attribute values we use are presumed to be legal, but checks can be inserted here. 
 			if (indexOfCurveOfInterest < curves.Count) {
@@ -152,8 +152,8 @@ public class PlotViewWithPOI : ZoomPlotView {
 				double[] xSeries = (double[]) curveDictionary["xSeries"];
 				double[] ySeries = (double[]) curveDictionary["ySeries"];
 				if (indexOfPointOfInterest < xSeries.Length) {
-					double xVal = (double) xSeries[indexOfPointOfInterest];
-					double yVal = (double) ySeries[indexOfPointOfInterest];
+					double xVal = xSeries[indexOfPointOfInterest];
+					double yVal = ySeries[indexOfPointOfInterest];
 					double hResol, vResol;
 					_g2.get_metric(out hResol, out vResol);
 					const double poiIndicatorHalfSizeInPixels = 3.0;
@@ -249,7 +249,7 @@ public class PlotViewWithPOI : ZoomPlotView {
 	public void setCurveAndPointOfInterestFromUserPosition(NSPoint p) {
 		indexOfCurveOfInterest = NSNotFound;
 		indexOfPointOfInterest = NSNotFound;
-		_prileza.restoreDataCoordinateSystem();
+		_plotter.restoreDataCoordinateSystem();
 		double horizontalResolutionInPixelsPerUnit, verticalResolutionInPixelsPerUnit;
 		_g2.get_metric(out horizontalResolutionInPixelsPerUnit, out verticalResolutionInPixelsPerUnit);
 		Hashtable plotDictionary = this.plotDictionary();
