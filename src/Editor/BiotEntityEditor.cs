@@ -77,8 +77,7 @@ namespace BiotSavart.Editor
 			green = (int) (rsColor.greenComponent() * 255);
 			blue  = (int) (rsColor.blueComponent()  * 255);
 
-			System.Drawing.Color sdColor = Color.FromArgb(red, green, blue);
-			return sdColor;
+			return Color.FromArgb(red, green, blue);
 		}
 
 		public void setColor(Color newColor)
