@@ -197,7 +197,7 @@ namespace BiotSavart.Editor
 
 
 		/// <summary>
-		/// Set the anolog tarck bar to the position appropriate for the
+		/// Set the analog track bar to the position appropriate for the
 		/// current contourMin, contourMax, and levelSet.
 		/// </summary>
 		/// <returns>void</returns>

@@ -196,7 +196,7 @@ namespace BiotSavart.Editor {
             return StringUtilities.convertToUnix(_form.textBoxPath.Text);
         }
         public void pathText(string newValue) {
-            _form.textBoxPath.Text = StringUtilities.convertToWindows(newValue);;
+            _form.textBoxPath.Text = StringUtilities.convertToWindows(newValue);
         }
 
         public ArrayList plotArray() {
