@@ -378,7 +378,7 @@ namespace BiotSavart
 			if (indirected == EntityIndirection.Indirect)
 				return;
 
-			if ((int)type == (int)EntityType.Real)
+			if (type == EntityType.Real)
 			{
 				e.p = new double[n];
 				FailNIL(e.p);

@@ -14,12 +14,6 @@ namespace Zenrerix
 		
 		
 		//
-		//	Convert degrees to radians
-		//
-
-		const double DTR = (0.0174532925199432957692369076848861);
-
-		//
 		//	This flag determines whether polygons are created as filled polygons
 		//	or as lines (wire frame.)
 		//
